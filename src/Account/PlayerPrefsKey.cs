@@ -1,0 +1,13 @@
+namespace Jalrebex.Account
+{
+	/// <summary>
+	/// プレイヤーデータのキー
+	/// </summary>
+	enum PlayerPrefsKey
+	{
+		/// <summary>
+		/// プレイヤーレベル
+		/// </summary>
+		Level,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// アイテム強化スキルの設定
+    /// </summary>
+    public class AdvancedItemSetting : SkillSetting<AdvancedItem>
+    {
+    }
+}

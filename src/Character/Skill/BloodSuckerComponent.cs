@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// 吸血スキルのコンポーネント
+    /// </summary>
+    public class BloodSuckerComponent : SkillComponent<BloodSucker>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// ボスキラースキルのコンポーネント
+    /// </summary>
+    public class BossKillerComponent : SkillComponent<BossKiller>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// ボスキラースキルの設定
+    /// </summary>
+    public class BossKillerSetting : SkillSetting<BossKiller>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// カウンタースキルのコンポーネント
+    /// </summary>
+    public class CounterAttackComponent : SkillComponent<CounterAttack>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// 鷹の目スキルのコンポーネント
+    /// </summary>
+    public class HawkEyeComponent : SkillComponent<HawkEye>
+    {
+    }
+}

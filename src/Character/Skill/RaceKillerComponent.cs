@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// 種族キラースキルのコンポーネント
+    /// </summary>
+    public class RaceKillerComponent : SkillComponent<RaceKiller>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// リユーススキルのコンポーネント
+    /// </summary>
+    public class RecycleComponent : SkillComponent<Recycle>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Jalrebex.Character.Skill
+{
+	public abstract class SkillSettingBase : ScriptableObject
+	{
+		public abstract SkillBase GetSkill();
+	}
+}

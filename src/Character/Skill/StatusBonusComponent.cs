@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// ステータスボーナススキルのコンポーネント
+    /// </summary>
+    public class StatusBonusComponent : SkillComponent<StatusBonus>
+    {
+    }
+}

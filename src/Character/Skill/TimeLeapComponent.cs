@@ -1,0 +1,9 @@
+namespace Jalrebex.Character.Skill
+{
+    /// <summary>
+    /// タイムリープスキルのコンポーネント
+    /// </summary>
+    public class TimeLeapComponent : SkillComponent<TimeLeap>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Jalrebex.Character
+{
+    /// <summary>
+    /// キャラクター
+    /// </summary>
+    public class StatusComponent : MonoBehaviour
+    {
+    	/// <summary>
+    	/// ステータス
+    	/// </summary>
+        [SerializeField]
+        public Status status = new Status();
+    }
+}
