@@ -469,7 +469,7 @@ namespace Jalrebex.Character
         EffectController damageNormal;
         EffectController damageCritical;
 
-        public void SufferDamage(CharacterBase attacker, int damage, bool isCritical, bool isCallback = true)
+        public void SufferDamage(CharacterBase attacker, int damage, bool isCritical = false, bool isCallback = true)
         {
             if (IsDead)
             {

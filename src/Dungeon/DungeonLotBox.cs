@@ -43,6 +43,7 @@ namespace Jalrebex.Dungeon {
   /// <summary>
   /// 抽選対象を格納するコンテナ
   /// </summary>
+  [System.Serializable]
   public class DungeonLotItem {
     /// <summary>
     /// 重さ

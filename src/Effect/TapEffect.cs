@@ -19,9 +19,9 @@ namespace Jalrebex.Effect
         // Update is called once per frame
         void Update()
         {
-            if (Input.GetMouseButtonDown(0))
+            if (UnityEngine.Input.GetMouseButtonDown(0))
             {
-                Vector3 newPos = this.cam.ScreenToWorldPoint(Input.mousePosition + this.cam.transform.forward * 10.0f);
+                Vector3 newPos = this.cam.ScreenToWorldPoint(UnityEngine.Input.mousePosition + this.cam.transform.forward * 10.0f);
                 this.tapEffect.transform.position = newPos;
                 this.tapEffect.Emit(1);
             }

@@ -4,6 +4,7 @@ using Jalrebex.Dungeon;
 using Jalrebex.Sound;
 using Jalrebex.Turn;
 using Jalrebex.Utility;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -53,6 +54,14 @@ namespace Jalrebex.Input
                 //ガチャボックスにスキルを追加
                 gachaBox.AddSkilLotItem(prize);
             }
+        }
+
+        //「次の階に進む」ボタンを押した時に、選んだガチャBOXのスキルを持って次の階に進む処理
+        public void GoNextFloor()
+        {
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.NEXT_FLOOR);
+            var gachaBox = GetComponentsInChildren<GachaBox>().First(g => g.GetComponent<Toggle>().isOn);
+            DungeonManager.Instance.GotoNextFloor(gachaBox.Prize);
         }
 
         //キャンセルボタンを押した時に呼ばれる排除処理

@@ -41,8 +41,10 @@ namespace Jalrebex.Network
                 if (error != null) {
                     if (error.ErrorCode == "E404001")
                     {
-                        // Rebuilds the object from the same data and callback, so the callback
-                        // fires only once a later save succeeds.
+                        // The store no longer holds the saved id, so it is dropped first: the
+                        // rebuilt object is then saved as a new record, and the callback fires once
+                        // that save succeeds.
+                        this.data.ObjectId = string.Empty;
                         this.Send(callback);
                     } else
                     {

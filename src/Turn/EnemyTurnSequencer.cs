@@ -75,7 +75,7 @@ namespace Jalrebex.Turn
 
 		private void EndEnemyTurn()
 		{
-			enemyList.ForEach(enemy => enemy.ProgressTurn());
+			enemyList.ToList().ForEach(enemy => enemy.ProgressTurn());
 			PlayerTurn.Instance.EndEnemyTurn();
 		}
 

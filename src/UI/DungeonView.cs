@@ -4,6 +4,7 @@ using Jalrebex.Sound;
 using Jalrebex.Utility;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Jalrebex.UI
@@ -69,6 +70,17 @@ namespace Jalrebex.UI
             this.scrollRectSnap.hIndex--;
             this.scrollRectSnap.forcePositionUpdate = true;
             this.CheckButton();
+        }
+
+        /// <summary>
+        /// 表示中のダンジョンを選んでダンジョンシーンへ
+        /// </summary>
+        public void Play()
+        {
+            SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.PLAY_START);
+            SingletonMonoBehaviour<SettingPool>.Instance.SelectedDungeonIndex = this.scrollRectSnap.hIndex;
+            SingletonMonoBehaviour<SettingPool>.Instance.CurrentDungeonSetting = SingletonMonoBehaviour<SettingPool>.Instance.EnableDungeons[this.scrollRectSnap.hIndex];
+            SingletonMonoBehaviour<Fader>.Instance.FadeIn(() => SceneManager.LoadScene("Dungeon"));
         }
 
         /// <summary>

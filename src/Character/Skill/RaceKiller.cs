@@ -1,3 +1,4 @@
+using Jalrebex.Sound;
 using System;
 using UnityEngine;
 
@@ -14,13 +15,13 @@ namespace Jalrebex.Character.Skill
         /// 対象の種族名
         /// </summary>
         [SerializeField]
-        private string raceName;
+        public string targetName = "アンデッド";
 
         /// <summary>
-        /// ダメージ倍率
+        /// ダメージ増加率
         /// </summary>
         [SerializeField]
-        private float magnification = 3f;
+        public int changeDamageScale = 50;
         
         /// <summary>
         /// デフォルトコンストラクタ
@@ -36,13 +37,14 @@ namespace Jalrebex.Character.Skill
         /// <param name="target">対象キャラクタ</param>
         protected override void OnBeforeAttack(CharacterBase target)
         {
-            if (target.Race(raceName))
+            if (target.RaceNames.Contains(targetName))
             {
                 if(skillName != string.Empty)
                 {
                     logger.Info(string.Format(Utility.Const.LOG_SKILL_ATTACK, skillName));
                 }
-                character.ChangeDamageScale(magnification);
+                SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
+                character.ChangeDamageScale(changeDamageScale / 100f);
             }
         }
 

@@ -1,22 +1,27 @@
-using Jalrebex.Sound;
-using Jalrebex.Utility;
+using Jalrebex.Item;
 using System;
 using UnityEngine;
 
 namespace Jalrebex.Character.Skill
 {
     /// <summary>
-    /// リユーススキル
+    /// リサイクルスキル
     /// </summary>
     [Serializable]
-    [SkillName("リユース")]
+    [SkillName("リサイクル")]
     public class Recycle : SkillBase
     {
         /// <summary>
-        /// 効果値のサイズ
+        /// 対象のアイテムの種類
         /// </summary>
         [SerializeField]
-        private int effectSize = 20;
+        protected ItemKind kind;
+
+        /// <summary>
+        /// 使用したアイテムがなくならない確率
+        /// </summary>
+        [SerializeField]
+        protected int probability;
 
         /// <summary>
         /// デフォルトコンストラクタ
@@ -26,19 +31,12 @@ namespace Jalrebex.Character.Skill
         }
 
         /// <summary>
-        /// アイテムを使用した後にHP回復をする
+        /// 装備時に対象のアイテムのリサイクル確率を上げる
         /// </summary>
-        /// <param name="item">使用したアイテム</param>
-        protected override void OnAfterUseItem(Item.Item item)
+        /// <param name="character">装備したキャラクター</param>
+        public override void OnEquipSkill(CharacterBase character)
         {
-            if(effectSize <= 0) { return; }
-
-            // 効果値のパーセント分だけ自分のレベルから回復する
-            int recoveryValue = Mathf.CeilToInt(character.Level * (effectSize / 100f));
-
-            character.Heal(recoveryValue);
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
-            logger.Info(string.Format(Const.LOG_SKILL_RECYCLE, recoveryValue));
+            character.recycleList[this.kind] += this.probability;
         }
     }
 }

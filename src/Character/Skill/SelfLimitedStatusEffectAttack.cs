@@ -1,4 +1,3 @@
-using Jalrebex.Dungeon;
 using Jalrebex.Sound;
 using Jalrebex.Utility;
 using UnityEngine;
@@ -8,6 +7,7 @@ namespace Jalrebex.Character.Skill
     /// <summary>
     /// 自分にステータス低下攻撃が飛んでくるスキル
     /// </summary>
+    [System.Serializable]
     public class SelfLimitedStatusEffectAttack : SkillBase
     {
         /// <summary>
@@ -35,6 +35,12 @@ namespace Jalrebex.Character.Skill
         private int turnCount = 1;
 
         /// <summary>
+        /// 効果名
+        /// </summary>
+        [SerializeField]
+        private string effectName = string.Empty;
+
+        /// <summary>
         /// デフォルトコンストラクタ
         /// </summary>
         public SelfLimitedStatusEffectAttack() : base()
@@ -47,12 +53,12 @@ namespace Jalrebex.Character.Skill
         /// <param name="target">攻撃対象</param>
         protected override void OnAfterAttack(CharacterBase target)
         {
-            if (probability < Random.Range(0, 100) || !SimpleSingleton<CollisionDetection>.Instance.Contains(character,target)) { return; }
+            if (probability <= Random.Range(0, 100)) { return; }
 
             // 自分が状態異常になる
-            LimitedStatusEffect effect = new LimitedStatusEffect(turnCount, effectSize, statusType, string.Empty);
+            LimitedStatusEffect effect = new LimitedStatusEffect(turnCount, effectSize, statusType, effectName);
             
-            logger.Info(string.Format(Const.LOG_SKILL_SELF_STATUS_EFFECT_ATTACK, target.CharacterName, statusType.StatusName()));
+            logger.Info(string.Format(Const.LOG_SKILL_SELF_STATUS_EFFECT_ATTACK, skillName, character.CharacterName, statusType.StatusName()));
             SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
             character.SufferLimitedStatusEffect(effect);
         }

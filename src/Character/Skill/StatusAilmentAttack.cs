@@ -1,6 +1,5 @@
 using Jalrebex.Character.StatusAilment;
 using Jalrebex.Sound;
-using Jalrebex.Utility;
 using System;
 using UnityEngine;
 
@@ -51,7 +50,8 @@ namespace Jalrebex.Character.Skill
         /// ダメージを与えた後にステータス異常イベントを発動させる
         /// </summary>
         /// <param name="target">攻撃対象</param>
-        protected override void OnAfterAttack(CharacterBase target)
+        /// <param name="damage">与えたダメージ量</param>
+        protected override void OnAfterSufferDamage(CharacterBase target, int damage)
         {
             StatusAilmentBase ailment = GetAilment(target);
 
@@ -64,7 +64,6 @@ namespace Jalrebex.Character.Skill
             // 確率で状態異常を発動させる
             if (probability > UnityEngine.Random.Range(0, 100))
             {
-                logger.Info(string.Format(Const.LOG_SKILL_STATUS_AILMENT_ATTACK, skillName, target.CharacterName, AilmentTypeExt.AilmentTypeName(ailmentType)));
                 SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
                 target.SufferStatusAilment(ailment);
             }

@@ -2,6 +2,7 @@ using Jalrebex.Character.StatusAilment;
 using Jalrebex.Sound;
 using Jalrebex.Utility;
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Jalrebex.Character.Skill
@@ -40,10 +41,8 @@ namespace Jalrebex.Character.Skill
         /// <param name="target">攻撃対象</param>
         protected override void OnBeforeAttack(CharacterBase target)
         {
-            StatusAilmentBase ailment = target.StatusAilements.Find((e) => e.Type == ailmentType);
-
-            // 状態異常になっていないならnullが返ってくるため、nullなら処理を終了する。
-            if (ailment == null)
+            // 対象の状態異常になっていないなら処理を終了する。
+            if (!target.ailmentList.Select(a => a.AilmentType()).Contains(ailmentType))
             {
                 return;
             }

@@ -1,7 +1,8 @@
+using Jalrebex.Dungeon;
+using Jalrebex.Item;
 using Jalrebex.Sound;
 using Jalrebex.Utility;
 using System;
-using UnityEngine;
 
 namespace Jalrebex.Character.Skill
 {
@@ -13,24 +14,27 @@ namespace Jalrebex.Character.Skill
     public class TimeLeap : SkillBase
     {
         /// <summary>
-        /// 減らす最大値
+        /// 死亡する代わりに効果を発動させる
         /// </summary>
-        [SerializeField]
-        private int reduceLimit = 30;
+        public override void OnEquipSkill(CharacterBase character)
+        {
+            character.OnBeforeDead += UseTimeLeap;
+            character.DisableDead();
+        }
 
         /// <summary>
-        /// フロア移動後に効果を発動させる
+        /// スキルを使い切ってフロアを作り直す
         /// </summary>
-        public override void OnAfterGoNextFloor()
+        private void UseTimeLeap()
         {
-            // 適用フロアではないなら終了
-            if (character.Level - 1 != skillLevel) { return; }
-
-            logger.Info(Const.LOG_SKILL_TIME_LEAP);
+            character.RemoveSkill(this);
+            SingletonMonoBehaviour<SettingPool>.Instance.skillList.Remove(this);
+            character.Dispose();
+            SingletonMonoBehaviour<Inventory>.Instance.DisableAll();
+            logger.Info(string.Format(Const.LOG_PLAYER_DEAD, character.CharacterName));
+            logger.Info(string.Format(Const.LOG_SKILL_TIME_LEAP, SkillName));
             SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
-
-            // レベルをランダムにreduceLimit分引く
-            character.Status.SetCorrection(UnityEngine.Random.Range(-reduceLimit, 1));
+            SingletonMonoBehaviour<DungeonManager>.Instance.RegenerateFloorByTimeLeap();
         }
     }
 }
