@@ -13,6 +13,8 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
 
         public Camera worldCamera { get; set; }
+
+        public string sortingLayerName { get; set; }
     }
 }
 

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using Jalrebex.Play;
+using Jalrebex.Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Jalrebex.Tests
+{
+	/// <summary>
+	/// Each test runs alone, in its own data folder, on a fresh engine with the game's scenes registered.
+	/// </summary>
+	public abstract class GameTest : IDisposable
+	{
+		protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "jalrebex-test-" + Guid.NewGuid().ToString("N"));
+
+		protected GameTest()
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
+			Environment.SetEnvironmentVariable("NCMB_STORE_PATH", null);
+			EngineHost.Reset();
+			// The game's plain singletons (CollisionDetection, DungeonDataManager…) live for the process: start each test without them.
+			foreach (var type in typeof(SimpleSingleton<>).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(SimpleSingleton<>)))
+			{
+				type.BaseType.GetField("mInstance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+			}
+			UnityEngine.Random.InitState(1);
+			SceneLayouts.Register();
+		}
+
+		/// <summary>
+		/// Loads the title as the start program does.
+		/// </summary>
+		protected static void Start()
+		{
+			SceneManager.LoadScene("Title");
+			EngineHost.RunUntilIdle();
+		}
+
+		/// <summary>
+		/// Typed commands of the start program.
+		/// </summary>
+		protected static void Do(params string[] commands)
+		{
+			foreach (var command in commands)
+			{
+				Host.Execute(command);
+			}
+		}
+
+		public void Dispose()
+		{
+			EngineHost.Reset();
+			if (Directory.Exists(DataPath))
+			{
+				Directory.Delete(DataPath, true);
+			}
+		}
+	}
+}
