@@ -34,6 +34,8 @@ namespace Jalrebex.Play
 					Console.WriteLine("? " + e.Message);
 				}
 			}
+			// Unity は終了時に PlayerPrefs を書き出す
+			PlayerPrefs.Save();
 		}
 	}
 }

@@ -71,9 +71,10 @@ namespace Jalrebex.Ranking
 		public string userName;
 
 		/// <summary>
-		/// クリア日時
+		/// クリア日時 (JsonUtility は DateTime を書かないので Ticks で持つ)
 		/// </summary>
-		public DateTime clearedDate;
+		public long clearedTicks;
+		public DateTime clearedDate { get { return new DateTime(clearedTicks); } set { clearedTicks = value.Ticks; } }
 
 		/// <summary>
 		/// クリアしたフロア

@@ -30,7 +30,6 @@ namespace Jalrebex.Scenes
 		public GameObject TouchCanvas;
 		public GameObject Player;
 		public GameObject Stairs;
-		public GameObject[] Enemies;
 		public LevelUpDialog LevelUpDialog;
 		public HierarchyDialog HierarchyDialog;
 		public GameObject ContinueDialog;
@@ -38,6 +37,9 @@ namespace Jalrebex.Scenes
 		public PrefabTemplate EnemyResources;
 		public PrefabTemplate ItemResources;
 		public PrefabTemplate EtcResources;
+		private GameObject[] enemies;
+		private EffectController itemEffect;
+		private AnimationClip itemEffectClip;
 
 		private void BuildPrefabs()
 		{
@@ -88,26 +90,26 @@ namespace Jalrebex.Scenes
 			Player = Character("Player", Const.PLAYER_SIZE, new Status().Set("maxHpBase", 30).Set("atkBase", 4));
 			Stairs = Picture("Stairs");
 			var rabbit = Character("Rabbit", Const.ENEMY_SIZE, new Status { characterName = "うさぎ" });
-			Enemies = new[] { Character("Slime", Const.ENEMY_SIZE, new Status { characterName = "スライム" }.Set("maxHpBase", 8).Set("atkBase", 2)),
-				Character("Skeleton", Const.ENEMY_SIZE, new Status { characterName = "スケルトン" }.Set("maxHpBase", 12).Set("atkBase", 3)) };
-			Enemies[1].AddComponent<RaceComponent>();
-			EnemyResources = Template(Enemies.Append(rabbit).ToArray());
+			enemies = new[] { Character("Slime", Const.ENEMY_SIZE, new Status { characterName = "スライム" }.Set("maxHpBase", 8)),
+				Character("Skeleton", Const.ENEMY_SIZE, new Status { characterName = "スケルトン" }.Set("maxHpBase", 12).Set("atkBase", 2)) };
+			enemies[1].AddComponent<RaceComponent>();
+			EnemyResources = Template(enemies.Append(rabbit).ToArray());
 
-			var effect = Effect(Layout.Prefab("ItemEffect"));
-			var clip = new AnimationClip("ItemEffect", 0.5f);
+			itemEffect = Effect(Layout.Prefab("ItemEffect"));
+			itemEffectClip = new AnimationClip("ItemEffect", 0.5f);
 			ItemResources = Template(
-				Item<HealItem>("薬草", ItemKind.HERB, effect, clip).Set("healQuantity", 20),
-				Item<AttackItem>("炎の巻物", ItemKind.SCROLL, effect, clip).Set("damageLowerLimit", 8).Set("damageUpperLimit", 12),
-				Item<BloodSuckerItem>("吸血の石", ItemKind.STONE, effect, clip).Set("damageLowerLimit", 5).Set("damageUpperLimit", 8).Set("effectSize", 50),
-				Item<ChangeEnemyItem>("うさぎの巻物", ItemKind.SCROLL, effect, clip).Set("prefab", rabbit),
-				Item<JumpWarpItem>("ワープの薬", ItemKind.HERB, effect, clip),
-				Item<MultipleStatusUpItem>("力の種", ItemKind.HERB, effect, clip).Set("turnCount", 3).Set("statusUpList", new[] {
+				Item<HealItem>("薬草", ItemKind.HERB).Set("healQuantity", 20),
+				Item<AttackItem>("炎の巻物", ItemKind.SCROLL).Set("damageLowerLimit", 8).Set("damageUpperLimit", 12),
+				Item<BloodSuckerItem>("吸血の石", ItemKind.STONE).Set("damageLowerLimit", 5).Set("damageUpperLimit", 8).Set("effectSize", 50),
+				Item<ChangeEnemyItem>("うさぎの巻物", ItemKind.SCROLL).Set("prefab", rabbit),
+				Item<JumpWarpItem>("ワープの薬", ItemKind.HERB),
+				Item<MultipleStatusUpItem>("力の種", ItemKind.HERB).Set("turnCount", 3).Set("statusUpList", new[] {
 					new StatusUp { statusType = Status.StatusType.ATK, quantity = 50 }, new StatusUp { statusType = Status.StatusType.DEF, quantity = 50 } }.ToList()),
-				Item<QuicknessItem>("速さの薬", ItemKind.HERB, effect, clip).Set("turnCount", 3),
-				Item<SkillGetItem>("スキルの書", ItemKind.HERB, effect, clip).Set("rarity", SkillRarity.Normal),
-				Item<StatusAilmentItem>("毒の石", ItemKind.STONE, effect, clip).Set("ailmentType", AilmentType.Poison).Set("effectSize", 2).Set("turnCount", 3),
-				Item<StatusDownItem>("弱体の巻物", ItemKind.SCROLL, effect, clip).Set("statusType", Status.StatusType.ATK).Set("quantity", 50).Set("turnCount", 3),
-				Item<StatusUpItem>("攻撃の薬", ItemKind.HERB, effect, clip).Set("statusType", Status.StatusType.ATK).Set("quantity", 50).Set("turnCount", 3));
+				Item<QuicknessItem>("速さの薬", ItemKind.HERB).Set("turnCount", 3),
+				Item<SkillGetItem>("スキルの書", ItemKind.HERB).Set("rarity", SkillRarity.Normal),
+				Item<StatusAilmentItem>("毒の石", ItemKind.STONE).Set("ailmentType", AilmentType.Poison).Set("effectSize", 2).Set("turnCount", 3),
+				Item<StatusDownItem>("弱体の巻物", ItemKind.SCROLL).Set("statusType", Status.StatusType.ATK).Set("quantity", 50).Set("turnCount", 3),
+				Item<StatusUpItem>("攻撃の薬", ItemKind.HERB).Set("statusType", Status.StatusType.ATK).Set("quantity", 50).Set("turnCount", 3));
 
 			var exclamation = Picture("exclamation");
 			exclamation.AddComponent<DiscoverMark>().Set("discoverSprite", new Sprite("discover"));
@@ -205,14 +207,14 @@ namespace Jalrebex.Scenes
 			return icon;
 		}
 
-		private ItemBehaviour Item<T>(string itemName, ItemKind kind, EffectController effect, AnimationClip clip) where T : ItemBehaviour
+		private ItemBehaviour Item<T>(string itemName, ItemKind kind) where T : ItemBehaviour
 		{
 			var item = Picture(typeof(T).Name).AddComponent<T>();
 			item.itemName = itemName;
 			item.kind = kind;
 			item.sprite = new Sprite(typeof(T).Name);
-			item.effController = effect;
-			item.effectClip = clip;
+			item.effController = itemEffect;
+			item.effectClip = itemEffectClip;
 			return item;
 		}
 

@@ -86,7 +86,7 @@ namespace Jalrebex.Scenes
 		{
 			return new DungeonGenerateSetting().Set("startFloor", start).Set("endFloor", end).Set("isBossFloor", isBossFloor)
 				.Set("mapWidth", 12).Set("mapHeight", 12).Set("roomCount", 3).Set("roomMaxSize", 5).Set("enemyCount", 3).Set("itemCount", 3)
-				.Set("enemyLots", Enemies.Select(e => new DungeonLotItem(1, e)).ToList())
+				.Set("enemyLots", enemies.Select(e => new DungeonLotItem(1, e)).ToList())
 				.Set("itemLots", ItemResources.data.Select(i => new DungeonLotItem(1, i)).ToList());
 		}
 

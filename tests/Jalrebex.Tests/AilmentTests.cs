@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using Jalrebex.Character;
+using Jalrebex.Character.Skill;
+using Jalrebex.Character.StatusAilment;
+using Jalrebex.Dungeon;
+using Jalrebex.Scenes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Jalrebex.Tests
+{
+	public class AilmentTests : GameTest
+	{
+		private static CollisionDetection Floor1()
+		{
+			Start();
+			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
+			return CollisionDetection.Instance;
+		}
+
+		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
+
+		[Fact]
+		public void AilmentsTakeHoldActAndWearOffAfterTheirTurnsUnlessResisted()
+		{
+			var cd = Floor1();
+			cd.enemy.ToList().ForEach(e => e.Kill());
+			var p = cd.player;
+			var ailments = new StatusAilmentBase[] { new ParalysisAilment(p, 1, 0), new MissSwingAilment(p, 2, 0), new BindAilment(p, 3, 0), new BlindnessAliment(p, 4, 0), new PoisonAilment(p, 5, 3) };
+			var took = new[] { "は麻痺した！", "は空振り状態になった！", "は束縛状態になった！", "は暗闇状態になった！", "は毒になった！" };
+			var removed = new[] { "の麻痺が解除された", "の空振りが解除された", "の束縛が解除された", "の暗闇が解除された", "の毒が解除された" };
+			var effects = new Func<bool>[] { () => p.ActionSpeed == 0, () => p.Hit == 0, () => p.MoveSpeed == 0 && p.Avo == 0, () => p.Eyesight == 0 && p.AttackRange == 0, () => true };
+			bool Icon(int i) => p.transform.Find("StatusIcon/" + (AilmentType)i).GetComponent<SpriteRenderer>().enabled;
+
+			for (int i = 0; i < ailments.Length; i++)
+			{
+				p.SufferStatusAilment(ailments[i]);
+				Assert.Equal((AilmentType)i, ailments[i].AilmentType());
+				Assert.EndsWith("Alice" + took[i], Log());
+				Assert.True(effects[i]());
+				Assert.True(Icon(i));
+			}
+			for (int turn = 0; turn < ailments.Length; turn++)
+			{
+				var hp = p.Hp;
+				Do("touch");
+				Assert.Equal(hp - 3, p.Hp);
+				Assert.Contains("Aliceは毒で3のダメージ！", Log());
+				Assert.Contains("Alice" + removed[turn], Log());
+				Assert.DoesNotContain(ailments[turn], p.ailmentList);
+				Assert.False(Icon(turn));
+				Assert.All(Enumerable.Range(turn + 1, ailments.Length - turn - 1), i => Assert.True(effects[i]() && Icon(i)));
+			}
+			Assert.Equal((1f, 93, 1f, 0, 2, 1), (p.ActionSpeed, p.Hit, p.MoveSpeed, p.Avo, p.Eyesight, p.AttackRange));
+
+			p.AddSkill(new StatusAilmentResistance().Set("ailmentType", AilmentType.Poison));
+			p.SufferStatusAilment(new PoisonAilment(p, 2, 3));
+			Assert.EndsWith("耐性により毒を無効化した！", Log());
+			Assert.Empty(p.ailmentList);
+			var before = p.Hp;
+			Do("touch");
+			Assert.Equal(before, p.Hp);
+		}
+
+		[Fact]
+		public void AParalysedEnemySkipsItsTurnsAndAMissSwingingPlayerMisses()
+		{
+			var cd = Floor1();
+			var p = cd.player;
+			cd.enemy.Skip(1).ToList().ForEach(e => e.Kill());
+			var enemy = cd.enemy.Single();
+			var next = cd.CollectNearWalkableTiles(p).First(t => !cd.IsHit(t));
+			enemy.ChangePosition(next.x, next.y);
+			p.SufferStatusAilment(new MissSwingAilment(p, 2, 0));
+			enemy.SufferStatusAilment(new ParalysisAilment(enemy, 1, 0));
+			Assert.Equal(0f, enemy.ActionSpeed);
+
+			Do("touch");
+			Assert.Contains("Aliceの攻撃！　しかし攻撃は外れた", Log());
+			Assert.DoesNotContain(enemy.CharacterName + "の攻撃！", Log());
+			Assert.Equal(p.MaxHp, p.Hp);
+			Assert.EndsWith(enemy.CharacterName + "の麻痺が解除された", Log());
+			Assert.Empty(enemy.ailmentList);
+
+			Do("touch");
+			Assert.Contains("Aliceの攻撃！　しかし攻撃は外れた", Log());
+			Assert.Contains(enemy.CharacterName + "の攻撃！", Log());
+			Assert.EndsWith("Aliceの空振りが解除された", Log());
+			Assert.Equal(93, p.Hit);
+		}
+	}
+}
