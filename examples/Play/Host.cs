@@ -113,7 +113,7 @@ namespace Jalrebex.Play
 			collision.unwalkableTiles.ForEach(t => grid[t.y][t.x] = '#');
 			collision.walkableTiles.ForEach(t => grid[t.y][t.x] = '.');
 			if (collision.stairs != null && collision.stairs.Enabled) { grid[collision.stairs.y][collision.stairs.x] = '>'; }
-			collision.item.ForEach(t => grid[t.y][t.x] = 'i');
+			collision.item.Where(t => t.x >= 0).ToList().ForEach(t => grid[t.y][t.x] = 'i');
 			collision.enemy.ForEach(t => grid[t.y][t.x] = 'E');
 			grid[collision.player.y][collision.player.x] = '@';
 			for (int y = height - 1; y >= 0; y--) { text.AppendLine(new string(grid[y]).TrimEnd()); }

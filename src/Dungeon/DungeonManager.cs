@@ -338,11 +338,12 @@ namespace Jalrebex.Dungeon {
     }
 
     /// <summary>
-    /// Fades the screen in, then loads the SelectDungeon scene.
+    /// Fades the screen in, then loads the SelectDungeon scene and fades out again.
     /// </summary>
     public void ReturnToHome(float delay = 3.0f) {
       SingletonMonoBehaviour<Fader>.Instance.FadeIn(() => {
         SceneManager.LoadScene("SelectDungeon");
+        SingletonMonoBehaviour<Fader>.Instance.FadeOut(() => { });
       });
     }
 

@@ -139,7 +139,7 @@ namespace Jalrebex.Scenes
 				var gacha = box.AddComponent<GachaBox>().Set("nextFloorButton", next).Set("skillInfoText", skillInfo).Set("choiseImage", choise)
 					.Set("skillIcon", Picture("Icon", box)).Set("skillName", skillName).Set("skillInfo", skillInfo)
 					.Set("nIcon", rarityIcons[0]).Set("rIcon", rarityIcons[1]).Set("srIcon", rarityIcons[2]).Set("urIcon", rarityIcons[3]);
-				//TEMP toggle.onValueChanged.AddPersistentListener(gacha.ChangeToggle);
+				toggle.onValueChanged.AddPersistentListener(gacha.ChangeToggle);
 			}
 
 			var hierarchy = Layout.Prefab("HierarchyDialog").AddComponent<Image>();

@@ -49,6 +49,8 @@ namespace Jalrebex.Scenes
 					Skill<StatusAilmentResistanceSetting>(new StatusAilmentResistance().Set("ailmentType", AilmentType.Poison))),
 				Lot(SkillRarity.SuperRare, 15, true,
 					Skill<StatusAilmentAttackSetting>(new StatusAilmentAttack().Set("ailmentType", AilmentType.Paralysis).Set("turnCount", 2)),
+					Skill<StatusAilmentAttackSetting>(new StatusAilmentAttack().Set("ailmentType", AilmentType.MissSwing).Set("turnCount", 2)),
+					Skill<StatusAilmentAttackSetting>(new StatusAilmentAttack().Set("ailmentType", AilmentType.Blind).Set("turnCount", 2)),
 					Skill<CounterAilmentAttackSetting>(new CounterAilmentAttack().Set("ailmentType", AilmentType.Bind).Set("turnCount", 2)),
 					Skill<StatusAilmentKillerSetting>(new StatusAilmentKiller().Set("ailmentType", AilmentType.Paralysis)),
 					Skill<SelfLimitedStatusEffectAttackSetting>(new SelfLimitedStatusEffectAttack().Set("statusType", Status.StatusType.ATK), "闘志"),

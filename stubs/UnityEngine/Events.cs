@@ -35,7 +35,7 @@ namespace UnityEngine.Events
         private protected void InvokeAll(object[] args)
         {
             foreach (var (call, argument) in persistentCalls.ToArray())
-                if ((Object)call.Target) Call(call, argument == null ? args : new[] { argument });
+                if ((Object)call.Target) Call(call, argument != null ? new[] { argument } : call.Method.GetParameters().Length == 0 ? Array.Empty<object>() : args);
             foreach (var listener in listeners.ToArray()) Call(listener, args);
         }
 
@@ -83,6 +83,8 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 
         public void AddPersistentListener(UnityAction<T0> call) => AddPersistent(call, null);
+
+        public void AddPersistentListener(UnityAction call) => AddPersistent(call, null);
 
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });
     }
