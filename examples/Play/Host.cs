@@ -106,7 +106,7 @@ namespace Jalrebex.Play
 				text.AppendLine(PathOf(label.transform) + ": " + label.text.Replace("\n", " / "));
 			}
 			var collision = CollisionDetection.Instance;
-			if (collision.walkableTiles.Count == 0 || collision.player == null) { return text.ToString(); }
+			if (collision.walkableTiles.Count == 0 || collision.player == null || collision.player.gameObject == null) { return text.ToString(); }
 			var tiles = collision.walkableTiles.Concat(collision.unwalkableTiles).ToList();
 			int width = tiles.Max(t => t.x) + 1, height = tiles.Max(t => t.y) + 1;
 			var grid = Enumerable.Range(0, height).Select(_ => Enumerable.Repeat(' ', width).ToArray()).ToArray();

@@ -77,6 +77,8 @@ namespace Jalrebex.Character
 
             Load();
 
+            // レベルは階を上がるごとに上がる (プレイヤーは階ごとに作り直される)
+            Status.Level = SingletonMonoBehaviour<DungeonManager>.Instance.FloorCount;
             Status.SetCorrection(SingletonMonoBehaviour<SettingPool>.Instance.PlayerLevel * SingletonMonoBehaviour<SettingPool>.Instance.PlayerLevelBonusPercent);
             Hp = Status.MaxHp;
             Status.characterName = SingletonMonoBehaviour<AccountManager>.Instance.UserName;

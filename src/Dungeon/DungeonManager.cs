@@ -57,8 +57,8 @@ namespace Jalrebex.Dungeon {
     public bool isFirstClear = false;
     public int enableDungeonCount = 0;
     /// <summary>
-    /// Static, so it outlives this instance. Revival sets it and only EndGame clears it, so a death
-    /// after a revival skips the continue dialog and ends the game.
+    /// Static, so it outlives this instance. Revival sets it; each visit (Awake) and EndGame clear it,
+    /// so a death after a revival in the same visit skips the continue dialog and ends the game.
     /// </summary>
     private static bool isRevival = false;
 
@@ -86,6 +86,7 @@ namespace Jalrebex.Dungeon {
       // FloorCount must be 1 before the generator is built and Generate runs, because
       // GetCurrentFloorSetting resolves the floor setting from it.
       FloorCount = 1;
+      isRevival = false;
       Generator = new DungeonGenerator(CurrentDungeonSetting.GetMapTipSetting(SingletonMonoBehaviour<SettingPool>.Instance.DungeonMode), root, stairsPrefab, playerPrefab);
       data = new DungeonData(CurrentDungeonSetting.FileName, this.DungeonMode);
       //スキルリストをからにしておく
@@ -95,6 +96,8 @@ namespace Jalrebex.Dungeon {
       PlayerPrefs.Save();
 
       Generator.Generate(GetCurrentFloorSetting());
+      // The path cache is static: paths of the last visit's map must not be reused.
+      Astar.Clear();
     }
 
     private void Start() {

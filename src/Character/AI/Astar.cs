@@ -112,7 +112,7 @@ namespace Jalrebex.Character.AI
                 return enemy;
             }
             // For the route start→A→player, the path is [start, A], so A is returned.
-            return nodeList.First(n => !n.IsStart()).Position;
+            return nodeList[1].Position;
         }
 
         ///<summary>リストをNodeに変換する</summary>
@@ -133,6 +133,7 @@ namespace Jalrebex.Character.AI
             // lowest-scoring open node.
             while (!GoalIsOpened())
             {
+                cost = current.Cost + 1;
                 Open(current, cost);
                 current = SearchMinScoreNode();
                 if (current == null)
@@ -179,11 +180,11 @@ namespace Jalrebex.Character.AI
         {
             //移動可能なタイルを求める
             List<Node> openNodeList = GetArroundNodes(node)
-                .Where(n => n.IsNone() && n.IsWalkable)
+                .Where(n => n.IsWalkable && (n.IsNone() || n.IsOpen() && n.Cost > cost))
                 .ToList();
 
-            // Only nodes still in the None state are opened. Each node's parent is therefore set
-            // once, by whichever node reached it first.
+            // Nodes still in the None state are opened; an open node reached by a shorter route
+            // takes the new cost and parent.
             openNodeList.ForEach(n =>
             {
                 n.Open();

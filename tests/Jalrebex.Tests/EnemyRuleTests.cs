@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Linq;
+using Jalrebex.Character;
+using Jalrebex.Character.AI;
+using Jalrebex.Character.Skill;
+using Jalrebex.Character.StatusAilment;
+using Jalrebex.Dungeon;
+using Jalrebex.Dungeon.Map;
+using Jalrebex.Input;
+using Jalrebex.Scenes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using StatusType = Jalrebex.Character.Status.StatusType;
+
+namespace Jalrebex.Tests
+{
+	public class EnemyRuleTests : GameTest
+	{
+		private static CollisionDetection Floor1()
+		{
+			Start();
+			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
+			return CollisionDetection.Instance;
+		}
+
+		private static (int, int)[] Around(int x, int y) => new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) };
+
+		// From every tile to a spread of player tiles: as long as the breadth-first distance, step by step on floor; another enemy takes the same step.
+		private static void AssertShortestPaths(CollisionDetection cd)
+		{
+			var (p, e, other) = (cd.player, cd.enemy[0], cd.enemy[1]);
+			var walkable = cd.walkableTiles.Select(t => (t.x, t.y)).ToHashSet();
+			foreach (var goal in walkable.Where(t => (t.x + 2 * t.y) % 5 == 0).ToList())
+			{
+				p.ChangePosition(goal.x, goal.y);
+				var distance = new Dictionary<(int, int), int> { [goal] = 0 };
+				for (var queue = new Queue<(int x, int y)>(distance.Keys); queue.Count > 0;)
+				{
+					var at = queue.Dequeue();
+					foreach (var next in Around(at.x, at.y).Where(n => walkable.Contains(n) && distance.TryAdd(n, distance[at] + 1))) { queue.Enqueue(next); }
+				}
+				foreach (var start in walkable.Where(t => t != goal))
+				{
+					e.ChangePosition(start.x, start.y);
+					var path = Astar.GetPath(e, p).Select(n => (n.X, n.Y)).Append(goal).ToList();
+					Assert.Equal(distance[start], path.Count - 1);
+					Assert.Equal(start, path[0]);
+					Assert.All(path.Skip(1).Zip(path), s => Assert.Contains(s.First, Around(s.Second.Item1, s.Second.Item2).Where(walkable.Contains)));
+					e.ChangePosition(goal.x, goal.y);
+					other.ChangePosition(start.x, start.y);
+					var next = Astar.NextMoveTile(other, p);
+					Assert.Equal(path.Count > 2 ? path[1] : start, (next.x, next.y));
+				}
+			}
+		}
+
+		[Fact]
+		public void AstarTakesTheShortestWayAroundWallsOnEachVisitAndNoneToAPlayerInAWall()
+		{
+			var cd = Floor1();
+			AssertShortestPaths(cd);
+			var wall = cd.unwalkableTiles.First(t => t.x > 0 && t.y > 0);
+			cd.player.ChangePosition(wall.x, wall.y);
+			Assert.Empty(Astar.GetPath(cd.enemy[0], cd.player));
+			Assert.Same(cd.enemy[0], Astar.NextMoveTile(cd.enemy[0], cd.player));
+			Assert.False(cd.enemy[0].IsDiscoverPlayer());
+
+			Do("tap GoTownButton", "tap YesButton", "tap PlayButton");
+			AssertShortestPaths(CollisionDetection.Instance);
+		}
+
+		[Fact]
+		public void SpottersChaseNearestFirstAndShowTheMarkWhileABlindedOneLosesSightAndDoesNotAttack()
+		{
+			var cd = Floor1();
+			var (a, b, c) = (cd.enemy[0], cd.enemy[1], cd.enemy[2]);
+			bool Walkable(int x, int y) => cd.IsWalkable(new TileBase(x, y));
+			var at = cd.walkableTiles.First(t => Enumerable.Range(1, 3).All(i => Walkable(t.x + i, t.y)));
+			var far = cd.walkableTiles.First(t => Mathf.Max(Mathf.Abs(t.x - at.x), Mathf.Abs(t.y - at.y)) > 4);
+			cd.player.ChangePosition(at.x, at.y);
+			b.ChangePosition(at.x + 3, at.y);
+			a.ChangePosition(at.x + 2, at.y);
+			c.ChangePosition(far.x, far.y);
+			b.SufferLimitedStatusEffect(new LimitedStatusEffect(5, 50, StatusType.EYE_SIGHT, "遠目"));
+			float Mark(Enemy e) => e.transform.GetComponentInChildren<DiscoverMark>().GetComponent<SpriteRenderer>().color.a;
+
+			Do("touch");
+			Assert.Equal((at.x + 1, at.y), (a.x, a.y));
+			Assert.Equal((at.x + 2, at.y), (b.x, b.y));
+			Assert.Equal(1, Mathf.Abs(c.x - far.x) + Mathf.Abs(c.y - far.y));
+			Assert.Equal((1f, 1f, 0f), (Mark(a), Mark(b), Mark(c)));
+
+			// Blinded by the player's hit, the spotter next to the player loses sight of it and does not attack.
+			cd.player.AddSkill(new StatusAilmentAttack().Set("probability", 100).Set("ailmentType", AilmentType.Blind).Set("turnCount", 3));
+			cd.player.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 100);
+			a.ChangeStatusBonus(StatusType.MAX_HP, Status.ChangeType.POINT, 100);
+			a.Heal(100);
+			Do("touch");
+			Assert.Equal(0f, Mark(a));
+			Assert.DoesNotContain(a.CharacterName + "の攻撃！", GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text);
+		}
+	}
+}
