@@ -85,6 +85,7 @@ namespace Jalrebex.Tests
 			Assert.Null(GameObject.Find("LevelUpDialog(Clone)"));
 			Assert.Contains(prizes[0].Skill, cd.player.skillList);
 			Assert.Equal(skills + 1, cd.player.skillList.Count);
+			Assert.Equal((2, 35), (cd.player.Status.Level, cd.player.Hp));
 			Assert.Contains($"「{prizes[0].Skill.SkillName}」のスキルをゲットした！", Log());
 			Assert.Contains(SoundManager.Instance.gameObject.GetComponents<AudioSource>(), s => s.playedClips.Any(c => c.name == "nextFloor"));
 			Assert.Equal("dungeon", Bgm().name);
