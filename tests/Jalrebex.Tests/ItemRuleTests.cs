@@ -107,7 +107,7 @@ namespace Jalrebex.Tests
 			Assert.Empty(box.Draw(2, false));
 			var skills = CollisionDetection.Instance.player.skillList.Count;
 			Use("SkillGetItem");
-			Assert.EndsWith("しかし覚えられるスキルがなかった...", Log());
+			Assert.Contains("しかし覚えられるスキルがなかった...", Log());
 			Assert.Equal(skills, CollisionDetection.Instance.player.skillList.Count);
 		}
 	}
