@@ -13,15 +13,6 @@ namespace Jalrebex.Tests
 {
 	public class AilmentTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
-		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
-
 		[Fact]
 		public void AilmentsTakeHoldActAndWearOffAfterTheirTurnsUnlessResisted()
 		{

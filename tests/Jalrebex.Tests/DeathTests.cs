@@ -10,13 +10,6 @@ namespace Jalrebex.Tests
 {
 	public class DeathTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
 		private static void Die()
 		{
 			var cd = CollisionDetection.Instance;

@@ -17,13 +17,6 @@ namespace Jalrebex.Tests
 {
 	public class EnemyRuleTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
 		private static (int, int)[] Around(int x, int y) => new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) };
 
 		// From every tile to a spread of player tiles: as long as the breadth-first distance, step by step on floor; another enemy takes the same step.

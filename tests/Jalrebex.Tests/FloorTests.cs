@@ -25,8 +25,6 @@ namespace Jalrebex.Tests
 			return CollisionDetection.Instance;
 		}
 
-		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
-
 		private static AudioClip Bgm() => SoundManager.Instance.GetComponent<AudioSource>().clip;
 
 		private static string Floor() => GameObject.Find("FloorCountText").GetComponent<Text>().text;

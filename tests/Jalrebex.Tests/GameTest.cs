@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using Jalrebex.Dungeon;
 using Jalrebex.Play;
 using Jalrebex.Scenes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Jalrebex.Tests
 {
@@ -37,6 +39,18 @@ namespace Jalrebex.Tests
 			SceneManager.LoadScene("Title");
 			EngineHost.RunUntilIdle();
 		}
+
+		/// <summary>
+		/// Start, a name, and the shown tower's floor 1.
+		/// </summary>
+		protected static CollisionDetection Floor1()
+		{
+			Start();
+			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
+			return CollisionDetection.Instance;
+		}
+
+		protected static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
 
 		/// <summary>
 		/// Typed commands of the start program.

@@ -17,15 +17,6 @@ namespace Jalrebex.Tests
 {
 	public class ItemRuleTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
-		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
-
 		// Takes an item of the kind, then taps its slot twice: the tiles shown in red (around the player) and the use.
 		private static HashSet<(int, int)> Use(string kind)
 		{

@@ -11,13 +11,6 @@ namespace Jalrebex.Tests
 {
 	public class MapTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
 		[Fact]
 		public void EachFloorFillsTheMapAndEveryWalkableTileReachesEveryOther()
 		{

@@ -10,13 +10,6 @@ namespace Jalrebex.Tests
 {
 	public class MenuTests : GameTest
 	{
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
 		private static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
 
 		[Fact]

@@ -19,15 +19,6 @@ namespace Jalrebex.Tests
 	{
 		private static readonly Direction[] Dirs = { Direction.UP, Direction.DOWN, Direction.LEFT, Direction.RIGHT };
 
-		private static CollisionDetection Floor1()
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			return CollisionDetection.Instance;
-		}
-
-		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
-
 		private static bool Free(CollisionDetection cd, TileBase tile) => cd.IsWalkable(tile) && !cd.IsHit(tile);
 
 		[Fact]

@@ -17,17 +17,13 @@ namespace Jalrebex.Tests
 	public class SkillTests : GameTest
 	{
 		// Floor 1, with a player whose attacks always hit and never crit.
-		private static CollisionDetection Floor1()
+		private static new CollisionDetection Floor1()
 		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
-			var cd = CollisionDetection.Instance;
+			var cd = GameTest.Floor1();
 			cd.player.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 100);
 			cd.player.ChangeStatusBonus(StatusType.CRI, Status.ChangeType.PERCENT, -100);
 			return cd;
 		}
-
-		private static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
 
 		// A skill as the settings data gives it: with its name filled in.
 		private static T Named<T>(T skill) where T : SkillBase
