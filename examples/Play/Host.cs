@@ -24,15 +24,19 @@ namespace Jalrebex.Play
 				case "tap":
 					var target = Find(Arg(words, 1));
 					var button = target.GetComponent<Button>();
-					if (button != null && button.interactable) { button.onClick.Invoke(); }
-					else if (target.GetComponent<Toggle>() != null) { target.GetComponent<Toggle>().isOn = true; }
+					var toggle = target.GetComponent<Toggle>();
+					if (button != null && button.interactable) { EngineHost.Guard(button.onClick.Invoke); }
+					else if (toggle != null) { EngineHost.Guard(() => toggle.isOn = true); }
 					else { throw new ArgumentException("no active button at " + words[1]); }
 					break;
 				case "type":
-					Find(Arg(words, 1)).GetComponent<InputField>().text = words.Length > 2 ? words[2] : string.Empty;
+					var field = Find(Arg(words, 1)).GetComponent<InputField>();
+					EngineHost.Guard(() => field.text = words.Length > 2 ? words[2] : string.Empty);
 					break;
 				case "pick":
-					Find(Arg(words, 1)).GetComponent<Dropdown>().value = int.Parse(Arg(words, 2));
+					var dropdown = Find(Arg(words, 1)).GetComponent<Dropdown>();
+					var index = int.Parse(Arg(words, 2));
+					EngineHost.Guard(() => dropdown.value = index);
 					break;
 				case "drag":
 					Drag(Arg(words, 1));

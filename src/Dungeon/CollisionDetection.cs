@@ -44,7 +44,7 @@ namespace Jalrebex.Dungeon {
     }
 
     public Player hitPlayer(TileBase tile) {
-      return player != null && player.Equals(tile) ? player : null;
+      return player != null && player.gameObject != null && player.Equals(tile) ? player : null;
     }
 
     public Enemy hitEnemy(TileBase tile) {

@@ -14,8 +14,13 @@ namespace Jalrebex.UI
 		public int horizontalPages = 1;
 		public int verticalPages = 1;
 
-		// 今のページ
-		public int hIndex;
+		// 今のページ (横はページの範囲に収める)
+		private int m_HIndex;
+		public int hIndex
+		{
+			get { return m_HIndex; }
+			set { m_HIndex = Mathf.Clamp(value, 0, horizontalPages - 1); }
+		}
 		public int vIndex;
 
 		/// <summary>
@@ -42,7 +47,6 @@ namespace Jalrebex.UI
 
 		private void Update()
 		{
-			hIndex = Mathf.Clamp(hIndex, 0, horizontalPages - 1);
 			vIndex = Mathf.Clamp(vIndex, 0, verticalPages - 1);
 			if (hIndex != lastHIndex)
 			{

@@ -212,7 +212,7 @@ namespace UnityEngine
         /// <summary>
         /// ゲームのコードを呼び、例外は Unity のようにログに出して続ける
         /// </summary>
-        internal static bool Guard(Action action)
+        public static bool Guard(Action action)
         {
             try
             {

@@ -20,7 +20,9 @@ namespace Jalrebex.Tests
 			Assert.Contains("Canvas/DebugCanvas/PlayerNameText: Alice\n", look);
 			Assert.Contains("Canvas/DebugCanvas/PlayerStatusText: +0%\n", look);
 
+			// empty input is ignored; a handler's exception is logged and the game goes on
 			Do("pick DebugCanvas/Dungeon 0", "type DebugCanvas/RoundCount ", "tap DebugCanvas/ChangeRoundCount");
+			Do("type DebugCanvas/RoundCount abc", "tap DebugCanvas/ChangeRoundCount");
 			Assert.Equal(1, PlayerPrefs.GetInt("FirstDungeon_Normal_CurrentRound", 1));
 			Assert.False(File.Exists(Results()));
 

@@ -35,6 +35,12 @@ namespace Jalrebex.Tests
 			Assert.Throws<ArgumentException>(() => Do("tap NextButton"));
 			Do("tap PrevButton");
 			Assert.Equal(0, snap.hIndex);
+
+			// the second tower played, then the data deleted: its index is past the one open tower
+			Do("tap NextButton", "tap PlayButton", "tap GoTownButton", "tap YesButton", "tap DebugButton", "tap DeleteData");
+			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Bob", "tap Canvas/EnterUserName/EnterButton");
+			Assert.Throws<ArgumentException>(() => Do("tap PrevButton"));
+			Assert.Throws<ArgumentException>(() => Do("tap NextButton"));
 		}
 
 		[Fact]

@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Jalrebex.Character;
 using Jalrebex.Character.Skill;
 using Jalrebex.Character.StatusAilment;
 using Jalrebex.Dungeon;
+using Jalrebex.Dungeon.Map;
 using Jalrebex.Item;
 using Jalrebex.Scenes;
 using Jalrebex.Turn;
@@ -127,16 +129,23 @@ namespace Jalrebex.Tests
 		}
 
 		[Fact]
-		public void TimeLeapRebuildsTheFloorInsteadOfDeath()
+		public void TimeLeapRebuildsTheFloorOnceInsteadOfDeathAndTheFallenPlayerIsNotStruckAgain()
 		{
 			var cd = Floor1();
 			var p = cd.player;
+			var at = cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
+			cd.enemy.Skip(2).ToList().ForEach(e => e.Kill());
+			p.ChangePosition(at.x, at.y);
+			cd.enemy[0].ChangePosition(at.x - 1, at.y);
+			cd.enemy[1].ChangePosition(at.x + 1, at.y);
+			cd.enemy.ForEach(e => e.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 100));
+			p.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, -200);
 			p.GoNextFloor(new TimeLeap());
-			p.SufferDamage(cd.enemy[0], p.Hp);
-			Assert.Contains("Aliceはちからつき、倒れた. . .\nタイムリープが発動した！　時間が巻き戻る...", Log());
-			Assert.Null(PlayerTurn.Instance.Player);
+			p.SufferDamage(cd.enemy[0], p.Hp - 1);
 
-			EngineHost.RunUntilIdle();
+			Do("touch");
+			Assert.Matches("Aliceはちからつき、倒れた. . .\nタイムリープが発動した！　時間が巻き戻る...$", Log());
+			Assert.Single(Regex.Matches(Log(), "タイムリープ"));
 			Assert.NotSame(p, cd.player);
 			Assert.Same(cd.player, PlayerTurn.Instance.Player);
 			Assert.Equal(cd.player.MaxHp, cd.player.Hp);
