@@ -92,7 +92,12 @@ namespace Jalrebex.Scenes
 			var rabbit = Character("Rabbit", Const.ENEMY_SIZE, new Status { characterName = "うさぎ" });
 			enemies = new[] { Character("Slime", Const.ENEMY_SIZE, new Status { characterName = "スライム" }.Set("maxHpBase", 8)),
 				Character("Skeleton", Const.ENEMY_SIZE, new Status { characterName = "スケルトン" }.Set("maxHpBase", 12).Set("atkBase", 2)) };
+			enemies[0].AddComponent<StatusAilmentAttackComponent>()
+				.Set("skill", new StatusAilmentAttack().Set("ailmentType", AilmentType.Poison).Set("effectSize", 1).Set("turnCount", 3));
 			enemies[1].AddComponent<RaceComponent>();
+			enemies[1].AddComponent<LimitedStatusEffectAttackComponent>()
+				.Set("skill", new LimitedStatusEffectAttack().Set("skillName", "ステータス変化攻撃").Set("statusType", Status.StatusType.ATK).Set("effectSize", -50)
+					.Set("turnCount", 2).Set("effectName", "攻撃力ダウン"));
 			EnemyResources = Template(enemies.Append(rabbit).ToArray());
 
 			itemEffect = Effect(Layout.Prefab("ItemEffect"));

@@ -53,7 +53,7 @@ namespace Jalrebex.Scenes
 					Skill<StatusAilmentAttackSetting>(new StatusAilmentAttack().Set("ailmentType", AilmentType.Blind).Set("turnCount", 2)),
 					Skill<CounterAilmentAttackSetting>(new CounterAilmentAttack().Set("ailmentType", AilmentType.Bind).Set("turnCount", 2)),
 					Skill<StatusAilmentKillerSetting>(new StatusAilmentKiller().Set("ailmentType", AilmentType.Paralysis)),
-					Skill<SelfLimitedStatusEffectAttackSetting>(new SelfLimitedStatusEffectAttack().Set("statusType", Status.StatusType.ATK).Set("effectName", "闘志"), "闘志"),
+					Skill<SelfLimitedStatusEffectAttackSetting>(new SelfLimitedStatusEffectAttack().Set("statusType", Status.StatusType.ATK).Set("turnCount", 2).Set("effectName", "闘志"), "闘志"),
 					Skill<RaceKillerSetting>(new RaceKiller())),
 				Lot(SkillRarity.UltraRare, 5, true,
 					Skill<GhostFormSetting>(new GhostForm()),

@@ -88,25 +88,59 @@ namespace Jalrebex.Tests
 		}
 
 		[Fact]
-		public void SelfLimitedStatusEffectAttackRaisesTheAttackersStatusForItsTurnsUnlessResisted()
+		public void FightingSpiritFromTheSkillLotsRaisesTheNextBlow()
 		{
 			var cd = Floor1();
 			var p = cd.player;
-			var skill = new SelfLimitedStatusEffectAttack().Set("probability", 100).Set("statusType", StatusType.ATK).Set("effectSize", 50).Set("effectName", "闘志");
-			skill.SkillName = "闘志";
-			p.AddSkill(skill);
+			p.AddSkill(SkillLotLoader.Instance.LoadAll().SelectMany(l => l.skillList).Single(s => s.SkillName == "闘志").Set("probability", 100));
+			var enemy = cd.enemy[0];
+			var next = cd.CollectNearWalkableTiles(p).First(t => !cd.IsHit(t));
+			enemy.ChangePosition(next.x, next.y);
+			enemy.ChangeStatusBonus(StatusType.MAX_HP, Status.ChangeType.POINT, 100);
+			enemy.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, -200);
+			enemy.Heal(100);
+			var atk = p.Atk;
+			int atkAtBlow = 0;
+			p.OnBeforeAttack += target => atkAtBlow = p.Atk;
 
-			p.Attack(cd.enemy[0]);
-			Assert.Equal(6, p.Atk);
-			Assert.EndsWith("闘志が発動！ Aliceの攻撃力がアップした！", Log());
-			p.ProgressTurn();
-			Assert.Equal(4, p.Atk);
-			Assert.EndsWith("Aliceの闘志が解除された", Log());
+			Do("touch");
+			Assert.Equal(atk, atkAtBlow);
+			Assert.Contains("闘志が発動！ Aliceの攻撃力がアップした！", Log());
+			Do("touch");
+			Assert.True(atkAtBlow > atk);
+		}
 
+		[Fact]
+		public void EnemiesPoisonAndLowerThePlayerUnlessTheResistancesStopIt()
+		{
+			var cd = Floor1();
+			var p = cd.player;
+			Utility.Logger.Instance.Set("maxLine", 20);
+			var slime = cd.enemy.First(e => e.skillList.Any(s => s is StatusAilmentAttack));
+			var skeleton = cd.enemy.First(e => e.skillList.Any(s => s is LimitedStatusEffectAttack));
+			cd.enemy.Except(new[] { slime, skeleton }).ToList().ForEach(e => e.Kill());
+			var at = cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
+			p.ChangePosition(at.x, at.y);
+			slime.ChangePosition(at.x - 1, at.y);
+			skeleton.ChangePosition(at.x + 1, at.y);
+			slime.skillList.OfType<StatusAilmentAttack>().Single().Set("probability", 100);
+			skeleton.skillList.OfType<LimitedStatusEffectAttack>().Single().Set("probability", 100);
+			cd.enemy.ForEach(e => e.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 100));
+			p.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, -200);
+			var atk = p.Atk;
+
+			Do("touch");
+			Assert.Contains("Aliceは毒になった！", Log());
+			Assert.Contains("ステータス変化攻撃が発動！ Aliceの攻撃力がダウンした！", Log());
+			Assert.Single(p.ailmentList);
+			Assert.True(p.Atk < atk);
+
+			p.AddSkill(new StatusAilmentResistance().Set("ailmentType", AilmentType.Poison));
 			p.AddSkill(new LimitedStatusEffectResistance().Set("statusType", StatusType.ATK));
-			p.Attack(cd.enemy.Last());
-			Assert.EndsWith("耐性により攻撃力を無効化した！", Log());
-			Assert.Equal(4, p.Atk);
+			Do("touch");
+			Assert.Contains("耐性により毒を無効化した！", Log());
+			Assert.Contains("耐性により攻撃力を無効化した！", Log());
+			Assert.Single(p.ailmentList);
 		}
 
 		[Fact]

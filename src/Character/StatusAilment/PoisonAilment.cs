@@ -57,7 +57,7 @@ namespace Jalrebex.Character.StatusAilment
         /// </summary>
         public override void OnRemove()
         {
-            SingletonMonoBehaviour<Logger>.Instance.Info(String.Format(Const.LOG_STATUS_POISON_REMOVE, character.CharacterName));
+            SingletonMonoBehaviour<Logger>.Instance.Info(String.Format(Const.LOG_STATUS_POISON_REMOVE, character.Status.characterName));
         }
     }
 
