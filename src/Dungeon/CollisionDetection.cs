@@ -21,10 +21,18 @@ namespace Jalrebex.Dungeon {
     /// フロアの物をすべて破棄する
     /// </summary>
     public void DisposeAll() {
-      stairs?.Dispose();
-      player?.Dispose();
-      enemy?.ToList().ForEach(e => e.Dispose());
-      item?.ForEach(i => i.Dispose());
+      if(stairs != null) {
+        stairs.Dispose();
+      }
+      if(player != null) {
+        player.Dispose();
+      }
+      if(enemy != null) {
+        enemy.ToList().ForEach(e => e.Dispose());
+      }
+      if(item != null) {
+        item.ForEach(i => i.Dispose());
+      }
       SimpleSingleton<TileCache>.Instance.Dispose();
     }
 
@@ -48,11 +56,11 @@ namespace Jalrebex.Dungeon {
     }
 
     public Enemy hitEnemy(TileBase tile) {
-      return enemy?.Find(e => e.Equals(tile));
+      return enemy == null ? null : enemy.Find(e => e.Equals(tile));
     }
 
     public Item.Item hitItem(TileBase tile) {
-      return item?.Find(i => i.Equals(tile));
+      return item == null ? null : item.Find(i => i.Equals(tile));
     }
 
     public bool IsWalkable(TileBase tile) {
@@ -114,7 +122,7 @@ namespace Jalrebex.Dungeon {
     /// 四角い範囲（中心から縦横range マス）にいる敵
     /// </summary>
     public List<CharacterBase> GetArroundEnemies(CharacterBase character, int range) {
-      return (enemy ?? new List<Enemy>())
+      return (enemy == null ? new List<Enemy>() : enemy)
         .Where(e => Math.Abs(e.x - character.x) <= range && Math.Abs(e.y - character.y) <= range)
         .Cast<CharacterBase>().ToList();
     }
@@ -147,7 +155,8 @@ namespace Jalrebex.Dungeon {
     /// その座標にあるマップタイル
     /// </summary>
     public TileBase FindTile(TileBase tile) {
-      return FindTile(walkableTiles, tile) ?? FindTile(unwalkableTiles, tile);
+      var found = FindTile(walkableTiles, tile);
+      return found != null ? found : FindTile(unwalkableTiles, tile);
     }
 
     private TileBase FindTile(List<TileBase> tiles, TileBase tile) {

@@ -36,7 +36,8 @@ namespace Jalrebex.Dungeon {
     }
 
     public override bool Equals(object obj) {
-      return obj is DungeonData data && data.DungeonName == DungeonName && data.DungeonMode == DungeonMode;
+      var data = obj as DungeonData;
+      return data != null && data.DungeonName == DungeonName && data.DungeonMode == DungeonMode;
     }
 
     public override int GetHashCode() {

@@ -103,7 +103,7 @@ namespace Jalrebex.Scenes
 		/// </summary>
 		private static SkillSettingBase Skill<T>(SkillBase skill, string name = null) where T : SkillSettingBase
 		{
-			skill.SkillName = name ?? skill.SkillName;
+			skill.SkillName = name != null ? name : skill.SkillName;
 			return ScriptableObject.CreateInstance<T>().Set("skill", skill);
 		}
 	}

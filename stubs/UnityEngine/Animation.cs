@@ -1,5 +1,5 @@
-// Stand-in for Unity's animation types: Animator (records what it was told to play), AnimationClip, and the
-// experimental Director's AnimationClipPlayable. No frames are sampled.
+// Stand-in for Unity's animation types: Animator, AnimationClip, and the experimental Director's
+// AnimationClipPlayable. No frames are sampled.
 using UnityEngine.Experimental.Director;
 
 namespace UnityEngine
@@ -22,23 +22,17 @@ namespace UnityEngine
     {
         public float speed { get; set; } = 1f;
 
-        /// <summary>
-        /// 模擬用: 最後に再生したステート名(クリップなら名前)
-        /// </summary>
-        [field: System.NonSerialized]
-        public string state { get; private set; }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+        }
 
-        /// <summary>
-        /// 模擬用: 最後に引いたトリガー
-        /// </summary>
-        [field: System.NonSerialized]
-        public string trigger { get; private set; }
+        public void Play(AnimationClipPlayable playable)
+        {
+        }
 
-        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
-
-        public void Play(AnimationClipPlayable playable) => state = playable.clip?.name;
-
-        public void SetTrigger(string name) => trigger = name;
+        public void SetTrigger(string name)
+        {
+        }
     }
 }
 

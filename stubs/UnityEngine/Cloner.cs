@@ -14,17 +14,9 @@ namespace UnityEngine
         /// <summary>
         /// 複製を作る。GameObject(やコンポーネント)なら階層ごと写し、シーンに置いてライフサイクルを始める
         /// </summary>
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays, (Vector3, Quaternion)? placement)
+        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
         {
             var map = new Dictionary<Object, Object>();
-            if (original is ScriptableObject asset)
-            {
-                var copy = ScriptableObject.CreateInstance(asset.GetType());
-                map[asset] = copy;
-                CopyFields(asset, copy, map);
-                copy.name = asset.name + "(Clone)";
-                return copy;
-            }
             var source = original as GameObject ?? ((Component)original).gameObject;
             EngineHost.Hold(true);
             GameObject root;
@@ -37,8 +29,6 @@ namespace UnityEngine
                 if (worldPositionStays)
                     (t.localPosition, t.localRotation, t.localScale) = (source.transform.position, source.transform.rotation, source.transform.lossyScale);
                 t.SetParent(parent, worldPositionStays);
-                if (placement is var (position, rotation))
-                    (t.position, t.rotation) = (position, rotation);
             }
             finally
             {

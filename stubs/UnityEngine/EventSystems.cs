@@ -12,11 +12,6 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerClickHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
-    }
-
     public interface IBeginDragHandler
     {
         void OnBeginDrag(PointerEventData eventData);
@@ -25,11 +20,6 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
-    }
-
-    public interface IEndDragHandler
-    {
-        void OnEndDrag(PointerEventData eventData);
     }
 
     public class PointerEventData

@@ -67,8 +67,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
 
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
-
         public void AddPersistentListener(UnityAction call) => AddPersistent(call, null);
 
         public void AddPersistentListener<T>(UnityAction<T> call, T argument) => AddPersistent(call, argument);
@@ -78,12 +76,6 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-
-        public void AddPersistentListener(UnityAction<T0> call) => AddPersistent(call, null);
-
         public void AddPersistentListener(UnityAction call) => AddPersistent(call, null);
 
         public void Invoke(T0 arg0) => InvokeAll(new object[] { arg0 });

@@ -21,13 +21,8 @@ namespace UnityEngine
 
         internal bool active = true;
 
-        public GameObject() : this("New Game Object")
+        public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var type in components) AddComponent(type);
         }
 
         internal GameObject(string name, bool asset)

@@ -44,18 +44,12 @@ namespace UnityEngine
 
         public override string ToString() => $"{name} ({GetType().FullName})";
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, true, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, true);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false);
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Cloner.Instantiate(original, parent, worldPositionStays, null);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Cloner.Instantiate(original, null, false, (position, rotation));
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Cloner.Instantiate(original, parent, false, (position, rotation));
+            (T)Cloner.Instantiate(original, parent, worldPositionStays);
 
         /// <summary>
         /// フレームの終わりに破棄する

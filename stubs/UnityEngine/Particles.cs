@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.ParticleSystem: it counts the particles it is told to emit and draws none.
+// Stand-in for UnityEngine.ParticleSystem: it draws no particles.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        /// <summary>
-        /// 模擬用: これまでに出した粒の数
-        /// </summary>
-        [field: System.NonSerialized]
-        public int emitted { get; private set; }
-
-        public void Emit(int count) => emitted += count;
+        public void Emit(int count)
+        {
+        }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
     public sealed class Canvas : Behaviour
     {
@@ -47,28 +47,18 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-
-        /// <summary>
-        /// 押せる: 有効でアクティブで interactable
-        /// </summary>
-        protected bool CanPress => isActiveAndEnabled && interactable;
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent
         {
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (CanPress) onClick.Invoke();
-        }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool>
         {
@@ -93,11 +83,6 @@ namespace UnityEngine.UI
                 if (value && group != null) group.NotifyToggleOn(this);
                 onValueChanged.Invoke(value);
             }
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (CanPress) isOn = !isOn;
         }
     }
 
@@ -129,27 +114,19 @@ namespace UnityEngine.UI
             public OptionData(string text) => this.text = text;
         }
 
-        public class DropdownEvent : UnityEvent<int>
-        {
-        }
-
         private int m_Value;
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
 
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-
         /// <summary>
-        /// 選んでいる項目。選択肢の範囲に収め、変わったときだけ onValueChanged を呼ぶ(選択肢が無ければ変わらない)
+        /// 選んでいる項目。選択肢の範囲に収める(選択肢が無ければ変わらない)
         /// </summary>
         public int value
         {
             get => m_Value;
             set
             {
-                if (value == m_Value || options.Count == 0) return;
-                m_Value = Mathf.Clamp(value, 0, options.Count - 1);
-                onValueChanged.Invoke(m_Value);
+                if (options.Count > 0) m_Value = Mathf.Clamp(value, 0, options.Count - 1);
             }
         }
 

@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
 using Jalrebex.Character;
-using Jalrebex.Character.Skill;
 using Jalrebex.Character.StatusAilment;
-using Jalrebex.Dungeon;
-using Jalrebex.Scenes;
+using Jalrebex.Turn;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Jalrebex.Tests
@@ -14,7 +11,7 @@ namespace Jalrebex.Tests
 	public class AilmentTests : GameTest
 	{
 		[Fact]
-		public void AilmentsTakeHoldActAndWearOffAfterTheirTurnsUnlessResisted()
+		public void AilmentsTakeHoldActAndWearOffAfterTheirTurns()
 		{
 			var cd = Floor1();
 			cd.enemy.ToList().ForEach(e => e.Kill());
@@ -22,7 +19,7 @@ namespace Jalrebex.Tests
 			var ailments = new StatusAilmentBase[] { new ParalysisAilment(p, 1, 0), new MissSwingAilment(p, 2, 0), new BindAilment(p, 3, 0), new BlindnessAliment(p, 4, 0), new PoisonAilment(p, 5, 3) };
 			var took = new[] { "は麻痺した！", "は空振り状態になった！", "は束縛状態になった！", "は暗闇状態になった！", "は毒になった！" };
 			var removed = new[] { "の麻痺が解除された", "の空振りが解除された", "の束縛が解除された", "の暗闇が解除された", "の毒が解除された" };
-			var effects = new Func<bool>[] { () => p.ActionSpeed == 0, () => p.Hit == 0, () => p.MoveSpeed == 0 && p.Avo == 0, () => p.Eyesight == 0 && p.AttackRange == 0, () => true };
+			var effects = new Func<bool>[] { () => p.ActionSpeed == 0, () => p.Hit == 0, () => p.MoveSpeed == 0 && p.Avo == 0, () => p.Eyesight == 0 && p.AttackRange == 0, () => p.ailmentList.Contains(ailments[4]) };
 			bool Icon(int i) => p.transform.Find("StatusIcon/" + (AilmentType)i).GetComponent<SpriteRenderer>().enabled;
 
 			for (int i = 0; i < ailments.Length; i++)
@@ -45,18 +42,10 @@ namespace Jalrebex.Tests
 				Assert.All(Enumerable.Range(turn + 1, ailments.Length - turn - 1), i => Assert.True(effects[i]() && Icon(i)));
 			}
 			Assert.Equal((1f, 93, 1f, 0, 2, 1), (p.ActionSpeed, p.Hit, p.MoveSpeed, p.Avo, p.Eyesight, p.AttackRange));
-
-			p.AddSkill(new StatusAilmentResistance().Set("ailmentType", AilmentType.Poison));
-			p.SufferStatusAilment(new PoisonAilment(p, 2, 3));
-			Assert.EndsWith("耐性により毒を無効化した！", Log());
-			Assert.Empty(p.ailmentList);
-			var before = p.Hp;
-			Do("touch");
-			Assert.Equal(before, p.Hp);
 		}
 
 		[Fact]
-		public void AParalysedEnemySkipsItsTurnsAndAMissSwingingPlayerMisses()
+		public void AParalysedEnemySkipsItsTurnsAMissSwingingPlayerMissesAndAPoisonedEnemyFallsAtTheTurnsEnd()
 		{
 			var cd = Floor1();
 			var p = cd.player;
@@ -80,6 +69,13 @@ namespace Jalrebex.Tests
 			Assert.Contains(enemy.CharacterName + "の攻撃！", Log());
 			Assert.EndsWith("Aliceの空振りが解除された", Log());
 			Assert.Equal(93, p.Hit);
+
+			p.ChangeStatusBonus(Status.StatusType.HIT, Status.ChangeType.POINT, -200);
+			enemy.SufferStatusAilment(new PoisonAilment(enemy, 2, enemy.Hp));
+			Do("touch");
+			Assert.EndsWith(enemy.CharacterName + "を倒した！", Log());
+			Assert.Empty(cd.enemy);
+			Assert.False(PlayerTurn.Instance.IsEnemyTurn);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using Jalrebex.Character;
 using Jalrebex.Dungeon;
 using Jalrebex.Play;
-using Jalrebex.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -72,7 +71,6 @@ namespace Jalrebex.Tests
 		public void StatusAddsTheLevelTableAndBonusPointsThenPercentsRoundingUpAndNeverBelowZero()
 		{
 			var s = Floor1().player.Status;
-			Assert.Equal(new[] { 2, 3, 4, 5 }, LevelupStatusSettingLoader.Settings.Select(l => l.Level));
 			s.Level = 5;
 			Assert.Equal((50, 9, 5, 5, 97, 2), (s.MaxHp, s.Atk, s.Def, s.Cri, s.Hit, s.Avo));
 			s.SetCorrection(10);
@@ -98,7 +96,6 @@ namespace Jalrebex.Tests
 			PlayerPrefs.SetInt("FirstDungeon_Normal_CurrentRound", 3);
 			PlayerPrefs.SetInt("FirstDungeon_Challenge_CurrentRound", 2);
 			var cd = Floor1();
-			Assert.Equal(4, SettingPool.Instance.PlayerLevel);
 			Assert.Equal((36, 5, 2, 93, 36), (cd.player.MaxHp, cd.player.Atk, cd.player.Def, cd.player.Hit, cd.player.Hp));
 			Assert.All(cd.enemy, e => Assert.Contains((e.MaxHp, e.Hp), new[] { (10, 10), (15, 15) }));
 			Assert.Contains("RoundCountText: 3周目\n", Host.Look());

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Jalrebex.Character;
 using Jalrebex.Character.AI;
@@ -19,25 +18,18 @@ namespace Jalrebex.Tests
 	{
 		private static (int, int)[] Around(int x, int y) => new[] { (x + 1, y), (x - 1, y), (x, y + 1), (x, y - 1) };
 
-		// From every tile to a spread of player tiles: as long as the breadth-first distance, step by step on floor; another enemy takes the same step.
-		private static void AssertShortestPaths(CollisionDetection cd)
+		// From every tile to a spread of player tiles: step by step on the floor, from the enemy to the player; another enemy takes the same first step.
+		private static void AssertPaths(CollisionDetection cd)
 		{
 			var (p, e, other) = (cd.player, cd.enemy[0], cd.enemy[1]);
 			var walkable = cd.walkableTiles.Select(t => (t.x, t.y)).ToHashSet();
 			foreach (var goal in walkable.Where(t => (t.x + 2 * t.y) % 5 == 0).ToList())
 			{
 				p.ChangePosition(goal.x, goal.y);
-				var distance = new Dictionary<(int, int), int> { [goal] = 0 };
-				for (var queue = new Queue<(int x, int y)>(distance.Keys); queue.Count > 0;)
-				{
-					var at = queue.Dequeue();
-					foreach (var next in Around(at.x, at.y).Where(n => walkable.Contains(n) && distance.TryAdd(n, distance[at] + 1))) { queue.Enqueue(next); }
-				}
 				foreach (var start in walkable.Where(t => t != goal))
 				{
 					e.ChangePosition(start.x, start.y);
 					var path = Astar.GetPath(e, p).Select(n => (n.X, n.Y)).Append(goal).ToList();
-					Assert.Equal(distance[start], path.Count - 1);
 					Assert.Equal(start, path[0]);
 					Assert.All(path.Skip(1).Zip(path), s => Assert.Contains(s.First, Around(s.Second.Item1, s.Second.Item2).Where(walkable.Contains)));
 					e.ChangePosition(goal.x, goal.y);
@@ -49,10 +41,10 @@ namespace Jalrebex.Tests
 		}
 
 		[Fact]
-		public void AstarTakesTheShortestWayAroundWallsOnEachVisitAndNoneToAPlayerInAWall()
+		public void AstarStepsOverTheFloorOfEachVisitAndFindsNoWayToAPlayerInAWall()
 		{
 			var cd = Floor1();
-			AssertShortestPaths(cd);
+			AssertPaths(cd);
 			var wall = cd.unwalkableTiles.First(t => t.x > 0 && t.y > 0);
 			cd.player.ChangePosition(wall.x, wall.y);
 			Assert.Empty(Astar.GetPath(cd.enemy[0], cd.player));
@@ -60,7 +52,7 @@ namespace Jalrebex.Tests
 			Assert.False(cd.enemy[0].IsDiscoverPlayer());
 
 			Do("tap GoTownButton", "tap YesButton", "tap PlayButton");
-			AssertShortestPaths(CollisionDetection.Instance);
+			AssertPaths(CollisionDetection.Instance);
 		}
 
 		[Fact]

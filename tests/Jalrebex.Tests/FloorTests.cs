@@ -17,14 +17,6 @@ namespace Jalrebex.Tests
 	{
 		private static readonly Direction[] Dirs = { Direction.UP, Direction.DOWN, Direction.LEFT, Direction.RIGHT };
 
-		private static CollisionDetection Floor1(params string[] onSelect)
-		{
-			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton");
-			Do(onSelect.Append("tap PlayButton").ToArray());
-			return CollisionDetection.Instance;
-		}
-
 		private static AudioClip Bgm() => SoundManager.Instance.GetComponent<AudioSource>().clip;
 
 		private static string Floor() => GameObject.Find("FloorCountText").GetComponent<Text>().text;

@@ -41,16 +41,36 @@ namespace Jalrebex.Tests
 		}
 
 		/// <summary>
-		/// Start, a name, and the shown tower's floor 1.
+		/// Start, a name, the given commands on the select screen, and the shown tower's floor 1.
 		/// </summary>
-		protected static CollisionDetection Floor1()
+		protected static CollisionDetection Floor1(params string[] onSelect)
 		{
 			Start();
-			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton", "tap PlayButton");
+			Do("tap TouchToStart", "type Canvas/EnterUserName/InputField Alice", "tap Canvas/EnterUserName/EnterButton");
+			Do(onSelect.Append("tap PlayButton").ToArray());
 			return CollisionDetection.Instance;
 		}
 
 		protected static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
+
+		/// <summary>
+		/// What the program prints (the player log) while the action runs.
+		/// </summary>
+		protected static string Printed(Action action)
+		{
+			var output = Console.Out;
+			var printed = new StringWriter();
+			Console.SetOut(printed);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(output);
+			}
+			return printed.ToString();
+		}
 
 		/// <summary>
 		/// Typed commands of the start program.

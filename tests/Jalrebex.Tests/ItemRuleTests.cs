@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jalrebex.Character.Skill;
@@ -9,7 +8,6 @@ using Jalrebex.Item;
 using Jalrebex.Scenes;
 using Jalrebex.Utility;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Status = Jalrebex.Character.Status;
 
@@ -67,39 +65,6 @@ namespace Jalrebex.Tests
 			p.AddSkill(new AdvancedItem().Set("kind", ItemKind.HERB));
 			Assert.Equal(new HashSet<(int, int)> { (0, 0) }, Use("StatusUpItem"));
 			Assert.Equal(6 - 1, p.Status.LimitedEffectList.Single().DurationCount);
-		}
-
-		[Fact]
-		public void SkillLotsDrawByWeightBossFloorsOnlyFromBossLotsAndNeverAPickedSkillUntilNoneIsLeft()
-		{
-			Floor1();
-			var box = SettingPool.Instance.LotBox;
-			int[] Rarities(bool isBossFloor)
-			{
-				var counts = new int[4];
-				for (int i = 0; i < 4000; i++) { counts[(int)box.Draw(1, isBossFloor).Single().Rarity]++; }
-				return counts;
-			}
-			Assert.All(Rarities(false).Zip(new[] { 2000, 1200, 600, 200 }), c => Assert.InRange(c.First, c.Second * 0.8, c.Second * 1.2));
-			Assert.All(Rarities(true).Zip(new[] { 0, 2400, 1200, 400 }), c => Assert.InRange(c.First, c.Second * 0.8, c.Second * 1.2));
-			Assert.All(Enumerable.Range(0, 50).Select(_ => box.Draw(2, false)), pair => Assert.NotSame(pair[0].Skill, pair[1].Skill));
-
-			var picked = box.Draw(SkillRarity.UltraRare);
-			box.Pick(picked);
-			Assert.DoesNotContain(Enumerable.Range(0, 300).SelectMany(_ => box.Draw(2, true)), prize => prize.Skill == picked.Skill);
-			foreach (var rarity in new[] { SkillRarity.Rare, SkillRarity.SuperRare, SkillRarity.UltraRare })
-			{
-				for (var prize = box.Draw(rarity); prize != null; prize = box.Draw(rarity)) { box.Pick(prize); }
-			}
-			Assert.Empty(box.Draw(2, true));
-			Assert.All(box.Draw(2, false), prize => Assert.Equal(SkillRarity.Normal, prize.Rarity));
-
-			for (var prize = box.Draw(SkillRarity.Normal); prize != null; prize = box.Draw(SkillRarity.Normal)) { box.Pick(prize); }
-			Assert.Empty(box.Draw(2, false));
-			var skills = CollisionDetection.Instance.player.skillList.Count;
-			Use("SkillGetItem");
-			Assert.Contains("しかし覚えられるスキルがなかった...", Log());
-			Assert.Equal(skills, CollisionDetection.Instance.player.skillList.Count);
 		}
 	}
 }

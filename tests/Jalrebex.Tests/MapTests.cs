@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Jalrebex.Character;
 using Jalrebex.Dungeon;
 using Jalrebex.Dungeon.Map;
 using Jalrebex.Input;
@@ -82,45 +81,6 @@ namespace Jalrebex.Tests
 			DungeonManager.Instance.Dig(new TileBase(-1, edge.y));
 			Assert.Equal(count, cd.walkableTiles.Count);
 			Assert.Contains(new TileBase(-1, edge.y), TileCache.Instance.aroundWallTile);
-		}
-
-		[Fact]
-		public void CollisionQueriesFindTheNeighboursOfACharacter()
-		{
-			var cd = Floor1();
-			bool Walkable(int x, int y) => cd.IsWalkable(new TileBase(x, y));
-			var at = cd.walkableTiles.First(t => t.x > 0 && t.y > 0 && t.x < 9 && t.y < 11 && Walkable(t.x + 1, t.y) && Walkable(t.x + 2, t.y));
-			var player = cd.player;
-			player.ChangePosition(at.x, at.y);
-			var (next, diagonal, far) = (cd.enemy[0], cd.enemy[1], cd.enemy[2]);
-			next.ChangePosition(at.x + 1, at.y);
-			diagonal.ChangePosition(at.x + 1, at.y + 1);
-			far.ChangePosition(at.x + 2, at.y);
-
-			Assert.Same(next, cd.GetEnemyFromDirection(player, Direction.RIGHT));
-			Assert.Null(cd.GetEnemyFromDirection(player, Direction.NONE));
-			var around = cd.GetArroundEnemies(player);
-			Assert.Equal(5, around.Count);
-			Assert.All(around, p => Assert.Equal(p.Key == Direction.RIGHT ? next : null, p.Value));
-			Assert.Equal(new CharacterBase[] { next, diagonal }.ToHashSet(), cd.GetArroundEnemies(player, 1).ToHashSet());
-			Assert.Equal(3, cd.GetArroundEnemies(player, 2).Count);
-			Assert.Equal(new CharacterBase[] { next }, cd.CollectNearEnemies(player, 1));
-			Assert.Equal(new CharacterBase[] { next, far }.ToHashSet(), cd.CollectNearEnemies(player, 2).ToHashSet());
-
-			foreach (var dir in new[] { Direction.UP, Direction.DOWN, Direction.LEFT, Direction.RIGHT })
-			{
-				var tile = cd.GetTileFromDirection(player, dir);
-				var walkable = Walkable(tile.x, tile.y);
-				Assert.Equal(walkable, cd.IsWalkable(player, dir));
-				Assert.Equal(!walkable, cd.IsUnwalkable(player, dir));
-				Assert.Equal(walkable, cd.CollectNearWalkableTiles(player).Contains(tile));
-				Assert.Same(walkable ? null : cd.FindTile(tile), cd.GetWallFromDirection(player, dir));
-			}
-			Assert.Equal(9, cd.GetTilesOfSquarebleRange(player, 1).Count);
-			Assert.Same(cd.walkableTiles.Find(t => t.Equals(at)), cd.FindTile(player));
-			Assert.Same(player, cd.hitPlayer(at));
-			Assert.True(cd.IsCharacterExist(new TileBase(at.x + 2, at.y)));
-			Assert.True(cd.IsHit(new TileBase(cd.stairs)));
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using Jalrebex.Character;
 using Jalrebex.Character.Skill;
-using Jalrebex.Dungeon;
 using Jalrebex.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,6 +24,7 @@ namespace Jalrebex.Tests
 			Do("tap GoTownButton", "tap YesButton");
 			Assert.Null(GameObject.Find("FloorCountText"));
 			Assert.NotNull(GameObject.Find("PlayButton"));
+			Assert.Equal(0f, GameObject.Find("Fader/Panel").GetComponent<Image>().color.a);
 		}
 
 		[Fact]

@@ -73,22 +73,15 @@ namespace Jalrebex.Tests
 			Assert.Equal("name=Alice&lap=3", posted.body);
 
 			got = null;
-			var output = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try
+			var log = Printed(() =>
 			{
 				requester.Get<Reply>(url + "missing", r => got = r);
 				requester.Get<Reply>(url + "slow", r => got = r);
 				EngineHost.RunUntilIdle();
-			}
-			finally
-			{
-				Console.SetOut(output);
-			}
+			});
 			Assert.Null(got);
-			Assert.Contains("404 Not Found: " + url + "missing", log.ToString());
-			Assert.Contains("Timeout: " + url + "slow", log.ToString());
+			Assert.Contains("404 Not Found: " + url + "missing", log);
+			Assert.Contains("Timeout: " + url + "slow", log);
 		}
 	}
 }

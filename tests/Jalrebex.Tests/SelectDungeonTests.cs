@@ -74,7 +74,7 @@ namespace Jalrebex.Tests
 				Assert.NotNull(GameObject.Find("Canvas/" + window + "Window(Clone)"));
 				if (window == "Twitter")
 				{
-					Assert.Contains("OpenURL: https://twitter.com/", Log("tap TwitterWindow(Clone)/LinkButton"));
+					Assert.Contains("OpenURL: https://twitter.com/", Printed(() => Do("tap TwitterWindow(Clone)/LinkButton")));
 				}
 				Do("tap " + window + "Window(Clone)/CloseButton");
 				Assert.Null(GameObject.Find(window + "Window(Clone)"));
@@ -84,7 +84,7 @@ namespace Jalrebex.Tests
 
 			var screenshot = Path.Combine(DataPath, "screenshot.png");
 			File.WriteAllText(screenshot, "old");
-			Assert.Contains("with image " + screenshot, Log("tap ShareButton"));
+			Assert.Contains("with image " + screenshot, Printed(() => Do("tap ShareButton")));
 			Assert.NotEqual("old", File.ReadAllText(screenshot));
 		}
 
@@ -93,22 +93,6 @@ namespace Jalrebex.Tests
 			PlayerPrefs.SetString("UserName", "Alice");
 			Start();
 			Do("tap TouchToStart");
-		}
-
-		private static string Log(string command)
-		{
-			var output = Console.Out;
-			var log = new StringWriter();
-			Console.SetOut(log);
-			try
-			{
-				Do(command);
-			}
-			finally
-			{
-				Console.SetOut(output);
-			}
-			return log.ToString();
 		}
 	}
 }

@@ -40,8 +40,6 @@ namespace Jalrebex.Character.Skill
 											 .Select(l => l.Value)
 											 .ToList()
 									: this.lotItems.Values.ToList();
-			// 景品に選べるスキルが残っている箱だけから引く (なければ null)
-			items = items.Where(item => item.skillList.Except(list.Select(prize => prize?.Skill)).Any()).ToList();
 
 			int total = items.Sum(item => item.weight);
 			int random = UnityEngine.Random.Range(0, total);
@@ -50,7 +48,10 @@ namespace Jalrebex.Character.Skill
 			{
 				if (random < item.weight)
 				{
-					return new GachaPrize(item.rarity, item.Draw(list));
+					if (item.IsEmpty()) { return Draw(list, isBossFloor); }
+					var skill = item.Draw(list);
+					if (skill == null) { return Draw(list, isBossFloor); }
+					return new GachaPrize(item.rarity, skill);
 				}
 				random -= item.weight;
 			}

@@ -21,6 +21,22 @@ namespace Jalrebex.Dungeon.Map
         /// </summary>
         private const int ROOM_TRY_COUNT = 100;
 
+        /// <summary>
+        /// 部屋の矩形
+        /// </summary>
+        private struct RoomRect
+        {
+            public int x, y, w, h;
+
+            public RoomRect(int x, int y, int w, int h)
+            {
+                this.x = x;
+                this.y = y;
+                this.w = w;
+                this.h = h;
+            }
+        }
+
         private DungeonMapTipSetting mapTip;
         private DungeonGenerateSetting generateSetting;
         private Transform root;
@@ -46,7 +62,7 @@ namespace Jalrebex.Dungeon.Map
             int height = generateSetting.MapHeight;
             // 0: 壁, 1以上: 部屋番号+1, -1: 通路
             var map = new int[width, height];
-            var rects = new List<(int x, int y, int w, int h)>();
+            var rects = new List<RoomRect>();
 
             for (int i = 0; i < ROOM_TRY_COUNT && rects.Count < generateSetting.RoomCount; i++)
             {
@@ -60,7 +76,7 @@ namespace Jalrebex.Dungeon.Map
                 {
                     continue;
                 }
-                rects.Add((rx, ry, w, h));
+                rects.Add(new RoomRect(rx, ry, w, h));
                 for (int x = rx; x < rx + w; x++)
                 {
                     for (int y = ry; y < ry + h; y++)

@@ -39,7 +39,7 @@ namespace Jalrebex.Dungeon.Map
         /// <summary>
         /// プレハブを自分のマスに生成する
         /// </summary>
-        public GameObject Instantiate(GameObject prefab, Vector3 localScale, Transform parent, Vector3 adjustPos = default)
+        public GameObject Instantiate(GameObject prefab, Vector3 localScale, Transform parent, Vector3 adjustPos = new Vector3())
         {
             this.adjustPos = adjustPos;
             gameObject = Object.Instantiate(prefab, parent, false);
@@ -58,7 +58,8 @@ namespace Jalrebex.Dungeon.Map
 
         public override bool Equals(object obj)
         {
-            return obj is TileBase tile && tile.x == x && tile.y == y;
+            var tile = obj as TileBase;
+            return tile != null && tile.x == x && tile.y == y;
         }
 
         public override int GetHashCode()
