@@ -51,8 +51,10 @@ namespace Jalrebex.Tests
 			var p = cd.player;
 			cd.enemy.Skip(1).ToList().ForEach(e => e.Kill());
 			var enemy = cd.enemy.Single();
-			var next = cd.CollectNearWalkableTiles(p).First(t => !cd.IsHit(t));
-			enemy.ChangePosition(next.x, next.y);
+			enemy.skillList.ForEach(s => s.Dispose());
+			var at = FreeRow(cd);
+			p.ChangePosition(at.x, at.y);
+			enemy.ChangePosition(at.x + 1, at.y);
 			p.SufferStatusAilment(new MissSwingAilment(p, 2, 0));
 			enemy.SufferStatusAilment(new ParalysisAilment(enemy, 1, 0));
 			Assert.Equal(0f, enemy.ActionSpeed);

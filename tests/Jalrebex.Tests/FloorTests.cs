@@ -109,8 +109,9 @@ namespace Jalrebex.Tests
 			Assert.Equal(boss.MaxHp, boss.Hp);
 
 			cd.enemy.Where(e => e != boss).ToList().ForEach(e => e.Kill());
-			var next = cd.CollectNearWalkableTiles(cd.player).First(t => !cd.IsHit(t));
-			boss.ChangePosition(next.x, next.y);
+			var at = FreeRow(cd);
+			cd.player.ChangePosition(at.x, at.y);
+			boss.ChangePosition(at.x + 1, at.y);
 			cd.player.ChangeStatusBonus(Status.StatusType.HIT, Status.ChangeType.POINT, 100);
 			var name = boss.CharacterName;
 			for (int i = 0; i < 10 && cd.enemy.Contains(boss); i++)
@@ -119,7 +120,7 @@ namespace Jalrebex.Tests
 			}
 			Assert.Contains(name + "を倒した！", Log());
 			Assert.True(cd.stairs.Enabled);
-			Assert.Equal((next.x, next.y), (cd.stairs.x, cd.stairs.y));
+			Assert.Equal((at.x + 1, at.y), (cd.stairs.x, cd.stairs.y));
 			Assert.True(cd.stairs.gameObject.activeSelf);
 			Assert.Contains(">", Host.Look());
 		}

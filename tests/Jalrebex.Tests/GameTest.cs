@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Jalrebex.Dungeon;
+using Jalrebex.Dungeon.Map;
 using Jalrebex.Play;
 using Jalrebex.Scenes;
 using UnityEngine;
@@ -50,6 +51,12 @@ namespace Jalrebex.Tests
 			Do(onSelect.Append("tap PlayButton").ToArray());
 			return CollisionDetection.Instance;
 		}
+
+		/// <summary>
+		/// A free floor tile whose left and right neighbours are free floor too.
+		/// </summary>
+		protected static TileBase FreeRow(CollisionDetection cd) =>
+			cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
 
 		protected static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
 

@@ -5,7 +5,6 @@ using Jalrebex.Character;
 using Jalrebex.Character.Skill;
 using Jalrebex.Character.StatusAilment;
 using Jalrebex.Dungeon;
-using Jalrebex.Dungeon.Map;
 using Jalrebex.Item;
 using Jalrebex.Scenes;
 using Jalrebex.Turn;
@@ -93,9 +92,11 @@ namespace Jalrebex.Tests
 			var cd = Floor1();
 			var p = cd.player;
 			p.AddSkill(SkillLotLoader.Instance.LoadAll().SelectMany(l => l.skillList).Single(s => s.SkillName == "闘志").Set("probability", 100));
+			cd.enemy.Skip(1).ToList().ForEach(e => e.Kill());
 			var enemy = cd.enemy[0];
-			var next = cd.CollectNearWalkableTiles(p).First(t => !cd.IsHit(t));
-			enemy.ChangePosition(next.x, next.y);
+			var at = FreeRow(cd);
+			p.ChangePosition(at.x, at.y);
+			enemy.ChangePosition(at.x + 1, at.y);
 			enemy.ChangeStatusBonus(StatusType.MAX_HP, Status.ChangeType.POINT, 100);
 			enemy.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, -200);
 			enemy.Heal(100);
@@ -119,7 +120,7 @@ namespace Jalrebex.Tests
 			var slime = cd.enemy.First(e => e.skillList.Any(s => s is StatusAilmentAttack));
 			var skeleton = cd.enemy.First(e => e.skillList.Any(s => s is LimitedStatusEffectAttack));
 			cd.enemy.Except(new[] { slime, skeleton }).ToList().ForEach(e => e.Kill());
-			var at = cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
+			var at = FreeRow(cd);
 			p.ChangePosition(at.x, at.y);
 			slime.ChangePosition(at.x - 1, at.y);
 			skeleton.ChangePosition(at.x + 1, at.y);
@@ -167,7 +168,7 @@ namespace Jalrebex.Tests
 		{
 			var cd = Floor1();
 			var p = cd.player;
-			var at = cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
+			var at = FreeRow(cd);
 			cd.enemy.Skip(2).ToList().ForEach(e => e.Kill());
 			p.ChangePosition(at.x, at.y);
 			cd.enemy[0].ChangePosition(at.x - 1, at.y);
