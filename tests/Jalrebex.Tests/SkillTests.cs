@@ -18,7 +18,7 @@ namespace Jalrebex.Tests
 	public class SkillTests : GameTest
 	{
 		// Floor 1, with a player whose attacks always hit and never crit.
-		private static new CollisionDetection Floor1()
+		private static CollisionDetection Floor1()
 		{
 			var cd = GameTest.Floor1();
 			cd.player.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 100);
