@@ -89,6 +89,7 @@ namespace Jalrebex.Play
 		{
 			var surface = Jalrebex.Input.Player.Instance;
 			if (surface == null) { throw new ArgumentException("no touch surface"); }
+			UnityEngine.Input.Press(touchStart);
 			surface.OnPointerDown(new PointerEventData() { position = touchStart });
 			if (delta.HasValue)
 			{

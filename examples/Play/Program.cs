@@ -29,7 +29,7 @@ namespace Jalrebex.Play
 				{
 					Host.Execute(line);
 				}
-				catch (ArgumentException e)
+				catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException)
 				{
 					Console.WriteLine("? " + e.Message);
 				}

@@ -59,6 +59,8 @@ namespace Jalrebex.Tests
 			var hp = e.Hp;
 			Do("touch");
 			Assert.Contains("Aliceの攻撃！　しかし攻撃は外れた", Log());
+			var cam = GameObject.Find("TapEffect/Camera").GetComponent<Camera>();
+			Assert.Equal(cam.ScreenToWorldPoint(new Vector3(540, 960, 10)), GameObject.Find("TapEffect/Particle").transform.position);
 			Assert.Equal(hp, e.Hp);
 
 			p.ChangeStatusBonus(StatusType.HIT, Status.ChangeType.POINT, 200);
