@@ -16,7 +16,7 @@ public class ContinueDialog : MonoBehaviour
 	{
 		//表示時作成
 		characterEffect
-		.DORotate(new Vector3(0, 0, 360), 8f, RotateMode.Fast)
+		.DORotate(new Vector3(0, 0, 360), 8f, RotateMode.FastBeyond360)
 		.SetRelative()
 		.SetEase(Ease.Linear).SetLoops(-1);
 	}

@@ -40,7 +40,7 @@ public class ResultWindow : MonoBehaviour
     private void Start()
     {
         characterEffect
-            .DORotate(new Vector3(0, 0, 360), 8f, RotateMode.Fast)
+            .DORotate(new Vector3(0, 0, 360), 8f, RotateMode.FastBeyond360)
             .SetRelative()
             .SetEase(Ease.Linear).SetLoops(-1);
 

@@ -457,7 +457,7 @@ namespace Jalrebex.Character
             if (type == Status.StatusType.MAX_HP)
             {
                 // hpの変化処理
-                Hp = Hp;
+                Hp = Mathf.Min(Hp, MaxHp);
             }
         }
 

@@ -85,7 +85,7 @@ namespace Jalrebex.Character
         {
             OnBeginMove.Invoke();
 
-            character.gameObject.transform.position = towardPosition;
+            character.gameObject.transform.localPosition = towardPosition;
 
             OnEndMove.Invoke();
         }

@@ -149,6 +149,11 @@ namespace Jalrebex.Dungeon {
       var res = new List<Enemy>();
 
       foreach(TileBase tile in tiles) {
+        // Stops as soon as maxCount enemies exist (at once for none). If fewer free tiles remain,
+        // the returned list is simply shorter.
+        if(res.Count == maxCount) {
+          break;
+        }
         if(SimpleSingleton<CollisionDetection>.Instance.IsHit(tile) || res.Any(r=>r.Equals(tile))) {
           continue;
         }
@@ -157,12 +162,6 @@ namespace Jalrebex.Dungeon {
         var goog = lotBox.Draw();
         var enemy = new Enemy(tile, goog, root.transform);
         res.Add(enemy);
-
-        // Stops as soon as maxCount enemies exist. If fewer free tiles remain, the returned list
-        // is simply shorter.
-        if(res.Count == maxCount) {
-          break;
-        }
       }
 
       return res;
@@ -182,6 +181,9 @@ namespace Jalrebex.Dungeon {
       var res = new List<Item.Item>();
 
       foreach(TileBase tile in tiles) {
+        if(res.Count == maxCount) {
+          break;
+        }
 
         //すでに敵かアイテムがあったら
         if(SimpleSingleton<CollisionDetection>.Instance.IsHit(tile) || res.Any(r => r.Equals(tile))) {
@@ -190,10 +192,6 @@ namespace Jalrebex.Dungeon {
         var goog = lotBox.Draw();
         var item = new Item.Item(tile,goog, root.transform);
         res.Add(item);
-
-        if(res.Count == maxCount) {
-          break;
-        }
       }
 
       return res;

@@ -52,7 +52,7 @@ namespace Jalrebex.Input
                         //フェードイン
                         markRenderer.DOFade(1, 1.0f);
                     });
-                });
+                }).SetTarget(markRenderer);
             });
         }
 

@@ -64,6 +64,7 @@ namespace Jalrebex.Input
             if (!enable)
             {
                 Inventory.Instance.CancelSelection();
+                isDragging = false;
                 return;
             }
 

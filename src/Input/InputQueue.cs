@@ -32,12 +32,12 @@ namespace Jalrebex.Input
 
         public void Enqueue(Vector2 vector)
         {
+            queue.Enqueue(vector);
+
             while (size < queue.Count)
             {
                 queue.Dequeue();
             }
-
-            queue.Enqueue(vector);
         }
 
         public Vector2 Dequeue()

@@ -34,7 +34,7 @@ namespace Jalrebex.Input
             Initialize();
 
             //グルグルアニメーション
-            characterEffect.DORotate(new Vector3(0, 0, 360), 8, RotateMode.Fast).SetRelative(true).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
+            characterEffect.DORotate(new Vector3(0, 0, 360), 8, RotateMode.FastBeyond360).SetRelative(true).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
         }
 
         //初期設定

@@ -14,7 +14,7 @@ namespace Jalrebex.UI
 		private void Start()
 		{
 			DOTween.ToAlpha(() => touchToStartImage.color, color => touchToStartImage.color = color, 0, 1.5f)
-				.SetLoops(-1, LoopType.Yoyo);
+				.SetLoops(-1, LoopType.Yoyo).SetLink(gameObject);
 		}
 	}
 }

@@ -18,9 +18,9 @@ namespace DG.Tweening
         {
             return DOTween.Add(target, duration, t =>
             {
-                Vector3 from = target.rotation.eulerAngles;
-                // Fast: 相対でなければ各軸とも近い向きへ回る
-                Vector3 change = t.isRelative ? endValue : new Vector3(Shortest(from.x, endValue.x), Shortest(from.y, endValue.y), Shortest(from.z, endValue.z));
+                Vector3 from = target.rotation.eulerAngles, to = t.isRelative ? from + endValue : endValue;
+                // Fast: 各軸とも近い向きへ回る (360度回しても動かない)。FastBeyond360: 指定の角度だけ回る
+                Vector3 change = mode == RotateMode.FastBeyond360 ? to - from : new Vector3(Shortest(from.x, to.x), Shortest(from.y, to.y), Shortest(from.z, to.z));
                 return p => target.rotation = Quaternion.Euler(from + change * p);
             });
         }

@@ -11,7 +11,7 @@ namespace DG.Tweening
 
     public enum Ease { Linear, OutQuad, InQuint, OutQuint }
     public enum LoopType { Restart, Yoyo }
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     /// <summary>
     /// 1つのトゥイーン。最初の更新で開始値を読み、毎フレーム進める
@@ -19,6 +19,7 @@ namespace DG.Tweening
     public class Tween
     {
         internal object target;
+        internal GameObject link;
         internal float duration, elapsed;
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
@@ -84,6 +85,8 @@ namespace DG.Tweening
         public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { t.link = gameObject; return t; }
     }
 
     public static class DOTween
@@ -137,7 +140,7 @@ namespace DG.Tweening
             foreach (var t in tweens.ToArray())
             {
                 if (!t.alive) continue;
-                if (t.target is UnityEngine.Object o && !o) { t.alive = false; continue; }
+                if ((t.target is UnityEngine.Object o && !o) || (t.link is not null && !t.link)) { t.alive = false; continue; }
                 if (t.Step(deltaTime))
                 {
                     t.alive = false;

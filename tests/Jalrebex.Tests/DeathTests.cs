@@ -34,6 +34,7 @@ namespace Jalrebex.Tests
 			Assert.Null(GameObject.Find("HowToPlayDialog(Clone)"));
 			Assert.Equal("gameOver", Music().Last());
 			Assert.NotNull(GameObject.Find("Canvas/ContinueDialog(Clone)"));
+			Assert.NotEqual(0f, Spin("ContinueDialog(Clone)"));
 
 			Do("tap RevivalButton");
 			Assert.Null(GameObject.Find("ContinueDialog(Clone)"));

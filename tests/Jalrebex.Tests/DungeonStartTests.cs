@@ -1,5 +1,6 @@
 using Jalrebex.Dungeon;
 using Jalrebex.Play;
+using Jalrebex.Scenes;
 using Jalrebex.Sound;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,6 +28,12 @@ namespace Jalrebex.Tests
 			Assert.Contains("@", look);
 			Assert.Equal(1, DungeonManager.Instance.FloorCount);
 			Assert.Equal("FirstDungeon", DungeonManager.Instance.CurrentDungeonSetting.FileName);
+
+			// A floor set to hold no enemies and no items holds none.
+			DungeonManager.Instance.CurrentDungeonSetting.GenerateSettings[0].Set("enemyCount", 0).Set("itemCount", 0);
+			Do("tap GoTownButton", "tap YesButton", "tap PlayButton");
+			Assert.Empty(CollisionDetection.Instance.enemy);
+			Assert.Empty(CollisionDetection.Instance.item);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Jalrebex.Character;
 using Jalrebex.Character.AI;
@@ -26,11 +27,22 @@ namespace Jalrebex.Tests
 			foreach (var goal in walkable.Where(t => (t.x + 2 * t.y) % 5 == 0).ToList())
 			{
 				p.ChangePosition(goal.x, goal.y);
+				var steps = new Dictionary<(int, int), int> { [goal] = 0 };
+				for (var queue = new Queue<(int, int)>(new[] { goal }); queue.Count > 0;)
+				{
+					var t = queue.Dequeue();
+					foreach (var n in Around(t.Item1, t.Item2).Where(n => walkable.Contains(n) && !steps.ContainsKey(n)))
+					{
+						steps[n] = steps[t] + 1;
+						queue.Enqueue(n);
+					}
+				}
 				foreach (var start in walkable.Where(t => t != goal))
 				{
 					e.ChangePosition(start.x, start.y);
 					var path = Astar.GetPath(e, p).Select(n => (n.X, n.Y)).Append(goal).ToList();
 					Assert.Equal(start, path[0]);
+					Assert.Equal(steps[start], path.Count - 1);
 					Assert.All(path.Skip(1).Zip(path), s => Assert.Contains(s.First, Around(s.Second.Item1, s.Second.Item2).Where(walkable.Contains)));
 					e.ChangePosition(goal.x, goal.y);
 					other.ChangePosition(start.x, start.y);
@@ -75,6 +87,14 @@ namespace Jalrebex.Tests
 			Assert.Equal((at.x + 2, at.y), (b.x, b.y));
 			Assert.Equal(1, Mathf.Abs(c.x - far.x) + Mathf.Abs(c.y - far.y));
 			Assert.Equal((1f, 1f, 0f), (Mark(a), Mark(b), Mark(c)));
+
+			// A mark taken down while it is still showing stays down.
+			var mark = c.transform.GetComponentInChildren<DiscoverMark>();
+			mark.Enable();
+			EngineHost.Run(0.5f);
+			mark.Disable();
+			EngineHost.RunUntilIdle();
+			Assert.Equal(0f, Mark(c));
 
 			// Blinded by the player's hit, the spotter next to the player loses sight of it and does not attack.
 			cd.player.AddSkill(new StatusAilmentAttack().Set("probability", 100).Set("ailmentType", AilmentType.Blind).Set("turnCount", 3));

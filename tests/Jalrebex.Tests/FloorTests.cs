@@ -53,6 +53,8 @@ namespace Jalrebex.Tests
 		{
 			var cd = Floor1();
 			var dir = ToStairs();
+			EngineHost.Run(1f);
+			Assert.NotEqual(0f, Spin("LevelUpDialog(Clone)"));
 			var prizes = DungeonManager.Instance.PrizeList;
 			Assert.Equal(2, prizes.Count);
 			Assert.Contains("Canvas/LevelUpDialog(Clone)/SkillName: \n", Host.Look());
@@ -142,6 +144,7 @@ namespace Jalrebex.Tests
 			Assert.Contains("TowerLevelup/Rank: 1\n", look);
 			Assert.Contains("TowerLevelup/RankUp: ランク+1\n", look);
 			Assert.Contains("TowerOpen/TowerName: 終わりの塔が\n", look);
+			Assert.NotEqual(0f, Spin("ResultWindow(Clone)"));
 
 			Do("tap ResultWindow1/NextButton");
 			Assert.Null(GameObject.Find("ResultWindow1"));

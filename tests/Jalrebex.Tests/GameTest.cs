@@ -58,6 +58,11 @@ namespace Jalrebex.Tests
 		protected static TileBase FreeRow(CollisionDetection cd) =>
 			cd.walkableTiles.First(t => new[] { -1, 0, 1 }.All(i => cd.IsWalkable(new TileBase(t.x + i, t.y)) && !cd.IsHit(new TileBase(t.x + i, t.y))));
 
+		/// <summary>
+		/// How far a dialog's spinning effect has turned.
+		/// </summary>
+		protected static float Spin(string dialog) => GameObject.Find(dialog + "/CharacterEffect").transform.rotation.eulerAngles.z;
+
 		protected static string Log() => GameObject.Find("Canvas/UICanvas(Clone)/Log").GetComponent<Text>().text;
 
 		/// <summary>

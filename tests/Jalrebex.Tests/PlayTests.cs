@@ -9,6 +9,7 @@ using Jalrebex.Item;
 using Jalrebex.Play;
 using Jalrebex.Utility;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using StatusType = Jalrebex.Character.Status.StatusType;
@@ -46,7 +47,15 @@ namespace Jalrebex.Tests
 			Assert.InRange(Math.Abs(w.x - far.x) + Math.Abs(w.y - far.y), 0, 1);
 			Assert.Equal(p.MaxHp, p.Hp);
 
-			Do("drag right");
+			// A slot chosen while the drag is held: the release cancels the choice, and the next tap is a tap.
+			Assert.True(Inventory.Instance.GetItem(cd.item[0]));
+			var surface = Jalrebex.Input.Player.Instance;
+			surface.OnPointerDown(new PointerEventData { position = new Vector2(0, 0) });
+			surface.OnDrag(new PointerEventData { position = new Vector2(100, 0) });
+			EngineHost.RunUntilIdle();
+			Do("tap ItemSlot0/Item");
+			surface.OnPointerUp(new PointerEventData());
+			EngineHost.RunUntilIdle();
 			Assert.Equal((row[1].x, row[1].y), (p.x, p.y));
 			Assert.Contains($"Aliceの攻撃！ {name}に{dealt}のダメージ！", Log());
 			Assert.Equal(e.MaxHp - dealt, e.Hp);

@@ -180,11 +180,11 @@ namespace Jalrebex.Character.AI
         {
             //移動可能なタイルを求める
             List<Node> openNodeList = GetArroundNodes(node)
-                .Where(n => n.IsNone() && n.IsWalkable)
+                .Where(n => (n.IsNone() || (n.IsOpen() && n.Cost > cost)) && n.IsWalkable)
                 .ToList();
 
-            // Only nodes still in the None state are opened. Each node's parent is therefore set
-            // once, by whichever node reached it first.
+            // Nodes still in the None state are opened; an open node reached by a shorter route
+            // takes the new cost and parent.
             openNodeList.ForEach(n =>
             {
                 n.Open();

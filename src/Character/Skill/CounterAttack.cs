@@ -51,19 +51,19 @@ namespace Jalrebex.Character.Skill
                     Direction direction = Direction.NONE;
 
                     // 攻撃者の向きを算出 要素ごとの差で座標を比較を行っているためInAttackRangeのif文の順序は変えてはならない
-                    if (character.x - attacker.x == 1)
+                    if (character.x - attacker.x >= 1)
                     {
                         direction = Direction.LEFT;
                     }
-                    else if (character.x - attacker.x == -1)
+                    else if (character.x - attacker.x <= -1)
                     {
                         direction = Direction.RIGHT;
                     }
-                    else if (character.y - attacker.y == 1)
+                    else if (character.y - attacker.y >= 1)
                     {
                         direction = Direction.DOWN;
                     }
-                    else if (character.y - attacker.y == -1)
+                    else if (character.y - attacker.y <= -1)
                     {
                         direction = Direction.UP;
                     }

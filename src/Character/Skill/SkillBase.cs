@@ -39,7 +39,7 @@ namespace Jalrebex.Character.Skill
 		{
 			get
 			{
-				if (this.skillName != null) { return this.skillName; }
+				if (!string.IsNullOrEmpty(this.skillName)) { return this.skillName; }
 				var attr = Attribute.GetCustomAttribute(GetType(), typeof(SkillNameAttribute)) as SkillNameAttribute;
 				if (attr != null)
 				{

@@ -40,6 +40,8 @@ namespace Jalrebex.Character.Skill
 											 .Select(l => l.Value)
 											 .ToList()
 									: this.lotItems.Values.ToList();
+			// 景品に選べるスキルが残っている箱だけから引く (なければ null)
+			items = items.Where(item => item.skillList.Any(s => !list.Where(p => p != null).Any(p => p.Skill.Equals(s)))).ToList();
 
 			int total = items.Sum(item => item.weight);
 			int random = UnityEngine.Random.Range(0, total);
