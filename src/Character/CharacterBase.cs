@@ -358,7 +358,7 @@ namespace Jalrebex.Character
         #endregion
 
         private TileBase walkableTileCache = new TileBase(-1,-1);
-        public bool IsInwalkableTile()
+        public bool IsInWalkableTile()
         {
             walkableTileCache.x = x;
             walkableTileCache.y = y;
@@ -370,7 +370,7 @@ namespace Jalrebex.Character
         /// </summary>
         protected bool IsAttackTarget(CharacterBase character)
         {
-            if (IsGhost || character.IsInwalkableTile())
+            if (IsGhost || character.IsInWalkableTile())
             {
                 return true;
             }

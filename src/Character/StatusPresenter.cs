@@ -10,7 +10,7 @@ namespace Jalrebex.Character
         // アニメーションコンポーネント
         private Animator animator;
 
-        private SpriteRenderer r;
+        private SpriteRenderer spriteRenderer;
 
         /// <summary>
         /// ステータスアップ状態確認
@@ -28,9 +28,9 @@ namespace Jalrebex.Character
             // アニメーションを停止
             this.animator.enabled = false;
 
-            this.r = GetComponent<SpriteRenderer>();
+            this.spriteRenderer = GetComponent<SpriteRenderer>();
 
-            r.enabled = false;
+            spriteRenderer.enabled = false;
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Jalrebex.Character
             this.isStatusUp |= (character.Status.MultipleLimitedEffectList.Count > 0) ? true : false;
             
             // 状態変化をアニメーション
-            this.r.enabled = this.animator.enabled = this.isStatusUp;
+            this.spriteRenderer.enabled = this.animator.enabled = this.isStatusUp;
         }
     }
 }

@@ -145,7 +145,7 @@ namespace Jalrebex.Dungeon {
       var random = new System.Random();
       // All walkable tiles are sorted on random keys, so walking them in that order puts each
       // enemy on a different random tile.
-      var tiles = SimpleSingleton<TileCache>.Instance.walkableTile.OrderBy(room => random.Next());
+      var tiles = SimpleSingleton<TileCache>.Instance.walkableTile.OrderBy(t => random.Next());
       var res = new List<Enemy>();
 
       foreach(TileBase tile in tiles) {
@@ -159,8 +159,8 @@ namespace Jalrebex.Dungeon {
         }
         // Each enemy's prefab is a separate weighted draw, so the same kind can appear more than
         // once on a floor.
-        var goog = lotBox.Draw();
-        var enemy = new Enemy(tile, goog, root.transform);
+        var prefab = lotBox.Draw();
+        var enemy = new Enemy(tile, prefab, root.transform);
         res.Add(enemy);
       }
 
@@ -177,7 +177,7 @@ namespace Jalrebex.Dungeon {
       var random = new System.Random();
       // Uses the same shuffle-and-fill as GenerateEnemy. Items run after CollisionDetection.enemy
       // is set, so tiles holding enemies are checked by IsHit here.
-      var tiles = SimpleSingleton<TileCache>.Instance.walkableTile.OrderBy(room => random.Next());
+      var tiles = SimpleSingleton<TileCache>.Instance.walkableTile.OrderBy(t => random.Next());
       var res = new List<Item.Item>();
 
       foreach(TileBase tile in tiles) {
@@ -189,8 +189,8 @@ namespace Jalrebex.Dungeon {
         if(SimpleSingleton<CollisionDetection>.Instance.IsHit(tile) || res.Any(r => r.Equals(tile))) {
           continue;
         }
-        var goog = lotBox.Draw();
-        var item = new Item.Item(tile,goog, root.transform);
+        var prefab = lotBox.Draw();
+        var item = new Item.Item(tile,prefab, root.transform);
         res.Add(item);
       }
 

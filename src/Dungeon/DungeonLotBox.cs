@@ -25,13 +25,13 @@ namespace Jalrebex.Dungeon {
       //抽選での総重量を算出
       var weightSummary = this.lotItems.Select(item => item.weight).Sum();
       //抽選
-      var thunderBoldtLot = Random.Range(0, weightSummary);
+      var roll = Random.Range(0, weightSummary);
 
       foreach(var lotItem in lotItems) {
-        if(thunderBoldtLot < lotItem.weight) {
+        if(roll < lotItem.weight) {
           return lotItem.prize;
         }
-        thunderBoldtLot -= lotItem.weight;
+        roll -= lotItem.weight;
       }
 
       // Reached only if the loop returns nothing. With no items, the total is 0 and Last throws

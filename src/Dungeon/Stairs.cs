@@ -7,9 +7,9 @@ namespace Jalrebex.Dungeon
 {
     public class Stairs : TileBase
     {
-        public Stairs(TileBase stairs, GameObject stairsPrefab, Transform transform, bool enable) : base(stairs)
+        public Stairs(TileBase stairs, GameObject stairsPrefab, Transform parent, bool enable) : base(stairs)
         {
-            GameObject spawnStairs = Instantiate(stairsPrefab, Const.STAIRS_SIZE, transform, new Vector3());
+            GameObject spawnStairs = Instantiate(stairsPrefab, Const.STAIRS_SIZE, parent, new Vector3());
             spawnStairs.transform.localPosition += new Vector3(0f, 24f, 0f);
             this.Enabled = enable;
 

@@ -51,7 +51,7 @@ namespace Jalrebex.Turn
 				return;
 			}
 
-			if (player.IsInwalkableTile())
+			if (player.IsInWalkableTile())
 			{
 				list = enemyList
 					.OrderBy(e => e.IsDiscoverPlayer())

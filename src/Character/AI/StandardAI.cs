@@ -48,7 +48,7 @@ namespace Jalrebex.Character.AI {
 			}
 			var player = SimpleSingleton<CollisionDetection>.Instance.player;
 			// Make sure player could stay this tile
-			if ( !player.IsInwalkableTile() && !enemy.IsGhost ) {
+			if ( !player.IsInWalkableTile() && !enemy.IsGhost ) {
 				enemy.DisableDiscoverMark();
 				return GetRandomArroundTile();
 			}

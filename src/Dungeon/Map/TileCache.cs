@@ -58,9 +58,9 @@ namespace Jalrebex.Dungeon.Map
 
             // roomsから部屋タイルとパスタイルを足して通行可能タイルとする
             this.walkableTile = new List<TileBase>();
-            foreach (var rooms in this.rooms.roomList)
+            foreach (var room in this.rooms.roomList)
             {
-                foreach (var t in rooms.tileList)
+                foreach (var t in room.tileList)
                 {
                     this.walkableTile.Add(t);
                 }
