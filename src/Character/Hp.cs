@@ -10,7 +10,7 @@ namespace Jalrebex.Character
 		[SerializeField] private Text maxHp;
 		public void Set(int _nowHp, int _maxHp)
 		{
-			hpSprite.fillAmount = (float)_nowHp / (float)_maxHp;
+			hpSprite.fillAmount = (float)_nowHp / _maxHp;
 			nowHp.text = _nowHp.ToString();
 			maxHp.text = _maxHp.ToString();
 		}

@@ -30,6 +30,6 @@ namespace Jalrebex.Character
 			rect.transform.localScale = new Vector2(one.x * scale.x, one.y * scale.y);
 			transform.localScale = new Vector2(one.x * scale.x, one.y * scale.y);
 		}
-		public void Set(int _nowHp, int _maxHp) { hpSprite.fillAmount = (float)_nowHp / (float)_maxHp; }
+		public void Set(int _nowHp, int _maxHp) { hpSprite.fillAmount = (float)_nowHp / _maxHp; }
 	}
 }

@@ -263,7 +263,7 @@ namespace Jalrebex.Character
             {
                 return;
             }
-            if ((inventory).GetItem(item))
+            if (inventory.GetItem(item))
             {
                 item.Get();
             }

@@ -258,7 +258,7 @@ namespace Jalrebex.Dungeon {
         if(!isRevival) {
           //ここが最初の死亡
           var canvas = GameObject.Find("Canvas").transform;
-          var manage = Instantiate(continuePrefab, canvas, false);
+          Instantiate(continuePrefab, canvas, false);
         } else {
           //ここが二回目の死亡
           StartCoroutine(DelayAction(2.0f, ()=> EndGame()));//ゲームもどる
@@ -386,7 +386,7 @@ namespace Jalrebex.Dungeon {
         SingletonMonoBehaviour<Fader>.Instance.FadeIn(()=> {
           root.SetActive(false);
           var canvas = GameObject.Find("Canvas").transform;
-          var manage = Instantiate(resultPrefab, canvas, false);
+          Instantiate(resultPrefab, canvas, false);
         });
       }));
     }

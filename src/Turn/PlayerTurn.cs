@@ -40,10 +40,8 @@ namespace Jalrebex.Turn
 		{
 			IsEnemyTurn = false;
 			IsMove = false;
-			Jalrebex.Input.Player instance = Jalrebex.Input.Player.Instance;
-			instance.OnClick += PlayerAttack;
-			Jalrebex.Input.Player instance2 = Jalrebex.Input.Player.Instance;
-			instance2.OnDragging += OnDragging;
+			Jalrebex.Input.Player.Instance.OnClick += PlayerAttack;
+			Jalrebex.Input.Player.Instance.OnDragging += OnDragging;
 			actionCount = Player.ActionSpeed;
 		}
 

@@ -34,7 +34,7 @@ namespace Jalrebex.UI
 			//呼ぶごとに初期化
 			parentList.Clear ();
 			while(
-				parentTransform.parent != null && (bool)parentTransform.parent.GetComponent<RectTransform>()
+				parentTransform.parent != null && parentTransform.parent.GetComponent<RectTransform>()
 			)
 			{
 				parentTransform = parentTransform.parent;

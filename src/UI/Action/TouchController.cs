@@ -13,7 +13,7 @@ namespace Jalrebex.UI.Action
 
 		private void Awake()
 		{
-			GameObject obj = Instantiate(touchCanvas, this.transform, false);
+			Instantiate(touchCanvas, this.transform, false);
 		}
 	}
 }
