@@ -26,7 +26,7 @@ namespace Jalrebex.Character.Skill
 
         }
 
-        #region ActionMethod1
+        #region ActionMethod
 
         /// <summary>
         /// 攻撃前に吸血メソッドの登録
@@ -60,7 +60,7 @@ namespace Jalrebex.Character.Skill
             attacker.Heal(point);
 
             SingletonMonoBehaviour<SoundManager>.Instance.PlaySe(SeType.SKILL, 3);
-            logger.Info(string.Format(Const.LOG_SKILL_BLOODSUCKER, (point)));
+            logger.Info(string.Format(Const.LOG_SKILL_BLOODSUCKER, point));
         }
         #endregion
     }

@@ -26,7 +26,7 @@ namespace Jalrebex.Character.Skill
         public override void OnEquipSkill(CharacterBase character)
         {
             base.OnEquipSkill(character);
-            (character).IsGhost = true;
+            character.IsGhost = true;
         }
         #endregion
     }

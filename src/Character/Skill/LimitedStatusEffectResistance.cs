@@ -32,7 +32,7 @@ namespace Jalrebex.Character.Skill
         /// <param name="character">装備したキャラクター</param>
         public override void OnEquipSkill(CharacterBase character)
         {
-            (character).limitedResistance[statusType] = true;
+            character.limitedResistance[statusType] = true;
         }
         #endregion
     }
