@@ -28,7 +28,7 @@ namespace Jalrebex.Character.Skill
         {
         }
 
-        #region ActionMethod2
+        #region ActionMethod
         /// <summary>
         /// ダメージを受けた時に攻撃者に対して反撃する
         /// </summary>

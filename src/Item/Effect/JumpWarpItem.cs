@@ -22,10 +22,10 @@ namespace Jalrebex.Item.Effect
                 return cd.hitEnemy(tile) == null && cd.hitPlayer(tile) == null && cd.hitStairs(tile) == null;
             }).ToList();
 
-            var range = Random.Range(0, tiles.Count);
+            var index = Random.Range(0, tiles.Count);
             foreach (var target in Targets)
             {
-                target.ChangePosition(tiles[range].x, tiles[range].y);
+                target.ChangePosition(tiles[index].x, tiles[index].y);
                 SingletonMonoBehaviour<Logger>.Instance.Info(string.Format(Const.LOG_ITEM_JUMP, target.CharacterName));
             }
 

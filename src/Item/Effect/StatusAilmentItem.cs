@@ -22,8 +22,8 @@ namespace Jalrebex.Item.Effect
 
             foreach (var target in Targets)
             {
-                var statusAilmentBase = GetAilment(target);
-                target.SufferStatusAilment(statusAilmentBase);
+                var ailment = GetAilment(target);
+                target.SufferStatusAilment(ailment);
 
                 SingletonMonoBehaviour<Logger>.Instance.Info(string.Format(Const.LOG_ITEM_AILMENT, target.CharacterName, ailmentType.AilmentName()));
             }
